@@ -1,0 +1,7 @@
+namespace MivoTor.DataBridge.Models
+{
+    public interface IEventModel
+    {
+        int PersonID { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace MivoTorDataBridge
+{
+    public class HTTPRetryHandler : DelegatingHandler
+    {
+        private const int MaxRetries = 3;
+
+        public HTTPRetryHandler(HttpMessageHandler inner) : base(inner)
+        {
+        }
+
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            var response = await base.SendAsync(request, cancellationToken);
+
+            for (var retry = 0; retry < MaxRetries && !response.IsSuccessStatusCode && response.StatusCode != HttpStatusCode.Gone && response.StatusCode != HttpStatusCode.NotModified; retry++)
+            {
+                await Task.Delay(1000 * 10);
+                response = await base.SendAsync(request, cancellationToken);
+            }
+
+            return response;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Data.SqlClient;
+
+namespace IXVONO.Hub.Core.Database.Command
+{
+	public abstract class BaseNonQueryCommand : BaseCommand, INonQuery
+	{
+		protected int count;
+
+		public void setCount(int count)
+		{
+			this.count = count;
+			Success();
+		}
+	}
+}

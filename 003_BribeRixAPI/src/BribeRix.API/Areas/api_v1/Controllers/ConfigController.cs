@@ -1,0 +1,43 @@
+using BribeRix.API.Controllers;
+using BribeRix.API.Filters;
+using BribeRix.Models;
+using BribeRix.Models.Validations;
+using BribeRix.Services;
+using System.Web.Mvc;
+
+namespace BribeRix.API.Areas.api_v1.Controllers
+{
+    [ErrorHandlingFilter]
+    [JWTAuthorizationFilter]
+    [ClaimsAuthorize("role", "admin")]
+    public class ConfigController : BaseController
+    {
+        protected IConfigService Service;
+
+        public ConfigController(IConfigService Service)
+        {
+            this.Service = Service;
+        }
+
+        public ActionResult Index()
+        {
+            return View();
+        }
+
+        public ActionResult ChangeLogLevel(ChangeAppSettingValidation model)
+        {
+            if (ModelState.IsValid)
+            {
+                return APIResponse((object)Service.ChangeLogLevel((AppSetting)model));
+            }
+
+            return APIResponse(ModelStateException());
+        }
+        public ActionResult FindLogLocation()
+        {
+            object r = Service.FindLogLocation();
+
+            return APIResponse(r);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Net.Http;
+
+namespace BribeRixIndexingTask
+{
+	public static class Constants
+	{
+		public static HttpClient SearchClient = new HttpClient(new HttpClientHandler() { AutomaticDecompression = System.Net.DecompressionMethods.GZip });
+	}
+}

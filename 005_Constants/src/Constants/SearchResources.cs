@@ -1,0 +1,7 @@
+namespace BribeRixIndexingTask
+{
+	public static class SearchResources
+	{
+		public static readonly string IndexAll = "index/all";
+	}
+}

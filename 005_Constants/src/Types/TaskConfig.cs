@@ -1,0 +1,7 @@
+namespace BribeRixIndexingTask
+{
+	public class TaskConfig
+	{
+		public APIConfig Search { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace MivoTor.Database.Repository
+{
+    public interface IScope : IDisposable
+    {
+        void complete();
+    }
+}

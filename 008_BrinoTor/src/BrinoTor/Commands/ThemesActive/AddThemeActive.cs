@@ -1,0 +1,71 @@
+using System;
+using System.Data.SqlClient;
+using MivoTor.Database.Command;
+using BrinoTor.Core.Extensions;
+using BrinoTor.Core.Models;
+
+namespace BrinoTor.Core.Commands.ThemesActive
+{
+    public class AddThemeActive : BaseCoreCommand
+    {
+        protected int ThemeID;
+        protected int? UserID;
+        protected int? DeptMenuID;
+        protected bool DefaultTheme;
+        protected int? MenuID;
+
+        public AddThemeActive(ICoreRepository Repository, int ThemeID, int? UserID, int? DeptMenuID, bool DefaultTheme, int? MenuID)
+        {
+            this.Repository = Repository;
+            this.ThemeID = ThemeID;
+            this.UserID = UserID;
+            this.DeptMenuID = DeptMenuID;
+            this.DefaultTheme = DefaultTheme;
+            this.MenuID = MenuID;
+        }
+
+        public override SqlParameter[] getParamters()
+        {
+            SqlParameter __UserID = UserID.HasValue ? new SqlParameter("@UserID", UserID.Value) : new SqlParameter("@UserID", System.DBNull.Value);
+            SqlParameter __DeptMenuID = DeptMenuID.HasValue ? new SqlParameter("@DeptMenuID", DeptMenuID.Value) : new SqlParameter("@DeptMenuID", System.DBNull.Value);
+            SqlParameter __MenuID = MenuID.HasValue ? new SqlParameter("@MenuID", MenuID.Value) : new SqlParameter("@MenuID", System.DBNull.Value);
+
+            return new[]
+            {
+                new SqlParameter("@ThemeID", ThemeID),
+                __UserID,
+                __DeptMenuID,
+                new SqlParameter("@DefaultTheme", DefaultTheme),
+                __MenuID
+            };
+        }
+
+        public override string getQuery()
+        {
+            return @"INSERT ThemesActive (ThemeId, UserId, DeptMenuId, DefaultTheme, MenuId) 
+                    OUTPUT INSERTED.*                        
+                    VALUES 
+                        (@ThemeID, @UserID, @DeptMenuID, @DefaultTheme, @MenuID);";
+        }
+
+        public ThemeActive Result()
+        {
+
+
+            var model = new ThemeActive();
+
+
+            foreach (int ID in this.results())
+            {
+
+                model.From(this);
+
+                break;
+
+            }
+
+            return model;
+        }
+
+    }
+}

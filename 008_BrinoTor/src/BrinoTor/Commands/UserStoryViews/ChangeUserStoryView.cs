@@ -1,0 +1,65 @@
+using System;
+using System.Data.SqlClient;
+using MivoTor.Database.Command;
+using BrinoTor.Core.Extensions;
+using BrinoTor.Core.Models;
+
+namespace BrinoTor.Core.Commands.UserStoryViews
+{
+    public class ChangeUserStoryView : BaseCoreCommand
+    {
+        protected int StoryID;
+        protected int UserID;
+        protected DateTime ViewDate;
+
+        public ChangeUserStoryView(ICoreRepository Repository, int StoryID, int UserID, DateTime ViewDate)
+        {
+            this.Repository = Repository;
+            this.StoryID = StoryID;
+            this.UserID = UserID;
+            this.ViewDate = ViewDate;
+        }
+
+        public override SqlParameter[] getParamters()
+        {
+            return new[]
+            {
+                new SqlParameter("@StoryID", StoryID),
+                new SqlParameter("@UserID", UserID),
+                new SqlParameter("@ViewDate", ViewDate)
+            };
+        }
+
+        public override string getQuery()
+        {
+            return @"UPDATE UserStoryView 
+                    SET 
+                        ViewDate=@ViewDate
+                    OUTPUT INSERTED.*
+                    WHERE
+                        StoryID=@StoryID
+                    AND
+                        UserID=@UserID;";
+        }
+
+        public UserStoryView Result()
+        {
+
+
+            var model = new UserStoryView();
+
+
+            foreach (int ID in this.results())
+            {
+
+                model.From(this);
+
+                break;
+
+            }
+
+            return model;
+
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace BrinoTor.Core.Models
+{
+    public class Font
+    {
+        public int FontID;
+        public string FontFace;
+
+        public Font()
+        {
+
+        }
+    }
+}

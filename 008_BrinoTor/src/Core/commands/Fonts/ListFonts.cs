@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using MivoTor.Database.Command;
+using BrinoTor.Core.Models;
+using BrinoTor.Core.Extensions;
+
+namespace BrinoTor.Core.Commands.Fonts
+{
+    public class ListFonts : BaseCoreCommand
+    {
+        public ListFonts(ICoreRepository Repository)
+        {
+            this.Repository = Repository;
+        }
+
+        public override SqlParameter[] getParamters()
+        {
+            return new SqlParameter[] { };
+        }
+
+        public override string getQuery()
+        {
+            return @"SELECT
+                        FontID,
+                        FontFace
+                    FROM
+                        Font
+                    ORDER BY
+                        FontFace ASC";
+        }
+
+        //----------------------------------------
+        // Results
+
+        public IEnumerable<Font> Result()
+        {
+            Font model = new Font();
+            foreach (int RowsAffected in this.results())
+            {
+                model.From(this);
+                yield return model;
+            }
+        }
+    }
+}

@@ -33,9 +33,9 @@ namespace MivoTor.Database.Repository
 
         public void addMockData<T>(DataTable dt)
         {
-            if (typeof(T) != typeof(IDatabaseCommand))
+            if (!typeof(IDatabaseCommand).IsAssignableFrom(typeof(T)))
             {
-                new Exception("You can only Mock IDatabaseCommands");
+                throw new Exception("You can only Mock IDatabaseCommands");
             }
 
             mocks.Add(new MockNode(typeof(T), dt));
@@ -43,9 +43,9 @@ namespace MivoTor.Database.Repository
 
         public void addMockData<T>(int number)
         {
-            if (typeof(T) != typeof(IDatabaseCommand))
+            if (!typeof(IDatabaseCommand).IsAssignableFrom(typeof(T)))
             {
-                new Exception("You can only Mock IDatabaseCommands");
+                throw new Exception("You can only Mock IDatabaseCommands");
             }
 
             mocks.Add(new MockNode(typeof(T), number));

@@ -4,6 +4,6 @@ namespace BribeRixIndexingTask
 {
 	public static class Constants
 	{
-		public static HttpClient SearchClient = new HttpClient(new HttpClientHandler() { AutomaticDecompression = System.Net.DecompressionMethods.GZip });
+		public static HttpClient SearchClient = new HttpClient(new HTTPRetryHandler(new HttpClientHandler() { AutomaticDecompression = System.Net.DecompressionMethods.GZip }));
 	}
 }

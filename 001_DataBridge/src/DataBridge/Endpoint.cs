@@ -143,7 +143,7 @@ namespace MivoTor.DataBridge
 
         public string StatsBlock(int resourceId, string uri)
         {
-            return new Uri($"{Config.Stats.APIPath}/{string.Format(StatsResources.Block, resourceId)}", UriKind.Relative).ToString() + $"/?URI=" + HttpUtility.ParseQueryString(uri);
+            return new Uri($"{Config.Stats.APIPath}/{string.Format(StatsResources.Block, resourceId)}", UriKind.Relative).ToString() + $"/?URI=" + HttpUtility.UrlEncode(uri);
         }
 
         public string StatsApplication(int resourceId, int blockId)

@@ -7,7 +7,7 @@ using System.Data;
 // pages based on an ordinal value
 namespace BrinoTor.Core.Adapter
 {
-    public class PagedByOrdinalAdapter<T> : IDataTable where T : BaseDataTableCommand
+    public class PagedByOrdinalAdapter<T> : IDataTable, IDatabaseCommand where T : BaseDataTableCommand
     {
         protected T innerCommand;
         protected int start;

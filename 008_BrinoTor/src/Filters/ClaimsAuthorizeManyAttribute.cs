@@ -10,7 +10,7 @@ namespace BrinoTor.Filters
         protected string Type;
         protected string[] Values;
 
-        public ClaimsAuthorizeManyAttribute(string Type, string[] Values)
+        public ClaimsAuthorizeManyAttribute(string Type, params string[] Values)
         {
             this.Type = Type;
             this.Values = Values;

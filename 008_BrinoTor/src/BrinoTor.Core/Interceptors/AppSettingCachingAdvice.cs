@@ -18,7 +18,7 @@ namespace BrinoTor.Core.Interceptors
         {
             switch (invocation.Method.Name)
             {
-                case nameof(IAppSettingsService.FindAppSetting):
+                case nameof(IAppSettingService.FindAppSetting):
                     var name = (string)invocation.Arguments[0];
                     if (AppSettingCache.ContainsKey(name))
                     {
@@ -28,7 +28,7 @@ namespace BrinoTor.Core.Interceptors
                     invocation.Proceed();
                     AppSettingCache[name] = (AppSetting)invocation.ReturnValue;
                     break;
-                case nameof(IAppSettingsService.ChangeAppSetting):
+                case nameof(IAppSettingService.ChangeAppSetting):
                     var appSetting = (AppSetting)invocation.Arguments[0];
                     var name2 = appSetting.Name;
                     invocation.Proceed();

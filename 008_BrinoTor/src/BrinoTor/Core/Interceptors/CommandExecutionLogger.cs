@@ -13,7 +13,7 @@ namespace BrinoTor.Core.Interceptors
             var command = (IDatabaseCommand)invocation.Arguments[0];
             switch (invocation.Method.Name)
             {
-                case nameof(IDatabaseConnection.execute):
+                case nameof(ICoreRepository.execute):
 
                     Logger.Debug($"Executing: {command.GetType()} SQL: {PrepareSQL(command)}");
                     try

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Web;
 
-namespace BribeRix.API
+namespace BrinoTor.Core
 {
     public interface IPaged<T>
     {

@@ -1,0 +1,8 @@
+using MivoTor.Database.Repository;
+
+namespace BrinoTor.Core
+{
+    public interface ICoreRepository : IDatabase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BrinoTor.Core
+{
+    public interface IIntegrationService
+    {
+        Task<bool> NotifyAppSettingChange();
+    }
+}

@@ -1,0 +1,9 @@
+using BrinoTor.Core.Models;
+
+namespace BrinoTor.Core
+{
+    public interface IPersonService
+    {
+        Person FindPersonByUser(int UserID);
+    }
+}

@@ -1,0 +1,10 @@
+using System.Security.Principal;
+
+namespace BrinoTor.Core
+{
+    public interface ISecurityService
+    {
+        IPrincipal PrincipleFromJWTPayload(string json);
+        string PayloadFromJWTToken(string token);
+    }
+}

@@ -17,7 +17,7 @@ namespace Autofac.Extras.DynamicProxy
         public static IRegistrationBuilder<TLimit, TActivatorData, TRegistrationStyle> EnableInterfaceInterceptors<TLimit, TActivatorData, TRegistrationStyle>(
             this IRegistrationBuilder<TLimit, TActivatorData, TRegistrationStyle> registration)
         {
-            return registration.OnActivating(e =>
+            registration.RegistrationData.ActivatingHandlers.Add((sender, e) =>
             {
                 var interfaces = e.Component.Services.OfType<IServiceWithType>()
                     .Select(s => s.ServiceType).Where(t => t.IsInterface).Distinct().ToArray();
@@ -27,6 +27,7 @@ namespace Autofac.Extras.DynamicProxy
                     return;
                 e.ReplaceInstance(Generator.CreateInterfaceProxyWithTarget(interfaces[0], interfaces.Skip(1).ToArray(), e.Instance, interceptors));
             });
+            return registration;
         }
     }
 }

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="BrinoTor.MvcApplication" Language="C#" %>

@@ -1216,10 +1216,10 @@ namespace MivoTor.AutomatedTask
                                 "department",
                                 storedEndpoint,
                                 Constants.PaginationLimit,
-                                0,
+                                departments.Count(),
                                 ResponseHeader.ETag(response.Headers),
                                 "v1",
-                                true
+                                departments.Count() != Constants.PaginationLimit
                             );
                             ResourceBlock block = await AddResourceBlock(resource.ID, storedEndpoint, ResponseHeader.ETag(response.Headers));
                             await AddContent(resource.ID, block.ID, StatsContent.Department(departments));

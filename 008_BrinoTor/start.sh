@@ -1,0 +1,43 @@
+#!/usr/bin/env bash
+# Starts BrinoTor on http://127.0.0.1:$BRINOTOR_HTTP_PORT/: the SQL Server stand-in (stubs/SqlServer) on a fresh database
+# made by App_Data/schema.sql, then the web app (this folder) with fastcgi-mono-server4 behind nginx (serve-web-app.sh).
+# Builds what is not built yet. Runs until it gets a signal (Ctrl-C, kill), then stops everything it started.
+# Settings (environment): BRINOTOR_HTTP_PORT (8008), BRINOTOR_FASTCGI_PORT (9008), BRINOTOR_SQL_PORT (14338),
+# BRINOTOR_DRIVE (the AppSetting 'Drive' folder; App_Data/Drive).
+set -euo pipefail
+here="$(cd "$(dirname "$0")" && pwd)"
+root="$(cd "$here/.." && pwd)"
+http_port="${BRINOTOR_HTTP_PORT:-8008}"
+fastcgi_port="${BRINOTOR_FASTCGI_PORT:-9008}"
+export BRINOTOR_SQL_PORT="${BRINOTOR_SQL_PORT:-14338}"
+drive="${BRINOTOR_DRIVE:-$here/App_Data/Drive}"
+
+sqlserver="$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll"
+[ -f "$sqlserver" ] || dotnet build "$root/stubs/SqlServer/SqlServer.csproj"
+[ -f "$here/bin/BrinoTor.dll" ] || dotnet build "$here/BrinoTor.csproj"
+
+tmp="$(mktemp -d)"
+pids=()
+stop() {
+    trap - EXIT INT TERM
+    [ ${#pids[@]} -eq 0 ] || kill "${pids[@]}" 2>/dev/null || true
+    wait 2>/dev/null || true
+    rm -rf "$tmp"
+}
+trap stop EXIT
+trap 'exit 143' TERM
+trap 'exit 130' INT
+
+mkdir -p "$drive"
+printf "UPDATE AppSetting SET Value = N'%s' WHERE Name = N'Drive';\n" "${drive//\'/\'\'}" > "$tmp/drive.sql"
+dotnet "$sqlserver" --port "$BRINOTOR_SQL_PORT" --db "$tmp/brinotor.db" "$here/App_Data/schema.sql" "$tmp/drive.sql" &
+pids+=($!)
+until (exec 3<>"/dev/tcp/127.0.0.1/$BRINOTOR_SQL_PORT") 2>/dev/null; do
+    kill -0 "${pids[0]}" 2>/dev/null || exit 1
+    sleep 0.2
+done
+
+"$here/serve-web-app.sh" "$here" "$http_port" "$fastcgi_port" &
+pids+=($!)
+echo "BrinoTor: http://127.0.0.1:$http_port/api/v1/ (SQL Server stand-in on 127.0.0.1:$BRINOTOR_SQL_PORT)"
+wait -n

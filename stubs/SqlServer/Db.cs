@@ -75,11 +75,10 @@ class Db : IDisposable
 			if (st.Command != 0) result.Count = reader.RecordsAffected;
 			return;
 		}
-		var declared = new string[reader.FieldCount];
+		var declared = Enumerable.Range(0, reader.FieldCount).Select(reader.GetDataTypeName).ToArray();
 		var raw = new List<object[]>();
 		while (reader.Read())
 		{
-			if (raw.Count == 0) for (int i = 0; i < declared.Length; i++) declared[i] = reader.GetDataTypeName(i);
 			var row = new object[reader.FieldCount];
 			reader.GetValues(row);
 			raw.Add(row);
@@ -104,7 +103,7 @@ class Db : IDisposable
 		if (Regex.IsMatch(item, @"^NEWID\s*\(", RegexOptions.IgnoreCase)) return "uniqueidentifier";
 		if (Cast.Match(item) is { Success: true } m) declared = m.Groups[1].Value;
 		if (declared is null or "INTEGER" or "REAL" or "TEXT" or "BLOB")  // no declared type: SQLite's storage class
-			declared = sample switch { long => "int", double => "float", byte[] => "varbinary", _ => "nvarchar" };
+			declared = sample switch { long => "int", double => "float", byte[] => "varbinary", string => "nvarchar", _ => declared ?? "nvarchar" };
 		string t = declared.ToLowerInvariant();
 		return t switch
 		{

@@ -117,7 +117,7 @@ static class TSql
 		for (int i = 0; i < t.Count; i++)
 		{
 			var x = t[i];
-			if (x.Kind == 'i' && x.Up == "DBO" && Next(t, i) is int d && t[d].Text == ".") { t[i] = Blank; t[d] = Blank; continue; }
+			if ((x.Kind == 'i' || x.Kind == 'q') && x.Up.Trim('"') == "DBO" && Next(t, i) is int d && t[d].Text == ".") { t[i] = Blank; t[d] = Blank; continue; }
 			if (x.Kind == 'i' && (x.Up == "CLUSTERED" || x.Up == "NONCLUSTERED" || x.Up == "ROWGUIDCOL")) t[i] = Blank;
 			else if (x.Kind == 'i' && x.Up == "ISNULL") t[i] = new Tok('i', "IFNULL");
 			else if (x.Kind == 'i' && x.Up == "LEN") t[i] = new Tok('i', "LENGTH");
@@ -138,7 +138,7 @@ static class TSql
 			case "BEGIN":
 			case "COMMIT":
 			case "ROLLBACK":
-				st.Sql = head == "BEGIN" ? "BEGIN" : head;
+				st.Sql = head;
 				return st;
 			case "SELECT":
 			case "WITH":
@@ -262,7 +262,7 @@ static class TSql
 			}
 			int type = Next(it, f) ?? f;
 			int after = type + 1;
-			string typeText = it[type].Text;
+			string typeText = it[type].Text.Trim('"');
 			if (Next(it, type) is int a && it[a].Text == "(")
 			{
 				int b = it.FindIndex(a, x => x.Text == ")");
@@ -271,7 +271,7 @@ static class TSql
 				after = b + 1;
 			}
 			if (it.Any(x => x.Kind == 'i' && x.Up == "IDENTITY")) { defs.Add(it[f].Text + " INTEGER PRIMARY KEY AUTOINCREMENT"); continue; }
-			string lower = it[type].Text.ToLowerInvariant();
+			string lower = typeText.ToLowerInvariant();
 			bool text = lower.Contains("char") || lower.Contains("text") || lower == "uniqueidentifier";
 			defs.Add(it[f].Text + " " + typeText + (text ? " COLLATE NOCASE" : "") + Clean(it, after));
 		}

@@ -233,6 +233,10 @@ namespace BrinoTor.Core.Extensions {
 			if(!command.IsNull("TopFrameGraphicPadding")) {
 				model.TopFrameGraphicPadding = command.Get<byte>("TopFrameGraphicPadding");
 			}
+			if(!command.IsNull("TopFrameBGGraphicPosition")) {
+				model.TopFrameBGAlignCenter = (command.Get<string>("TopFrameBGGraphicPosition") == "5");
+			}
+			model.HeaderGradient = (command.Get<int>("HeaderGradient") == 1);
 		}
 		
 		[SuppressMessage("ReSharper", "InvertIf")]

@@ -274,7 +274,8 @@ namespace BrinoTor.Core.Services
             if (!cmd.execute()) { throw new Exception($"Unable to find Story for ID {ID}!"); }
 
             var resultModel = cmd.Result();
-            resultModel.LastModifiedBy = PersonService.FindPersonByUser(resultModel.UserID);
+            if (resultModel != null)
+                resultModel.LastModifiedBy = PersonService.FindPersonByUser(resultModel.UserID);
 
             return resultModel;
         } //FindStory()

@@ -952,7 +952,7 @@ namespace BrinoTor.Core.Commands.Themes
                 SiteBackgroundPositionParam,
                 new SqlParameter("@MenuFrameTopSpacing", MenuFrameTopSpacing),
                 new SqlParameter("@ContentFrameTopSpacing", ContentFrameTopSpacing),
-                new SqlParameter("@LogoVAlign", LogoVAlign),
+                LogoVAlign != null ? new SqlParameter("@LogoVAlign", LogoVAlign) : new SqlParameter("@LogoVAlign", System.DBNull.Value),
                 CustomColorsParam,
                 PrimaryColorParam,
                 SecondaryColorParam,

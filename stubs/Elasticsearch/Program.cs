@@ -93,8 +93,11 @@ double? Score(JsonNode query, JsonObject source)
         }
         case "prefix":
         {
-            var (field, value, _) = Clause(body!, "value");
-            return Tokens(Field(source, field)).Any(t => t.StartsWith(value!.ToString(), StringComparison.Ordinal)) ? 1 : null;
+            // A .keyword field holds the whole value (as dynamic mapping makes it); a text field its words
+            var (field, value, options) = Clause(body!, "value");
+            var comparison = (bool?)options["case_insensitive"] == true ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
+            var values = field.EndsWith(".keyword") ? [Field(source, field[..^".keyword".Length])?.ToString() ?? ""] : Tokens(Field(source, field));
+            return values.Any(v => v.StartsWith(value!.ToString(), comparison)) ? 1 : null;
         }
         case "range":
         {

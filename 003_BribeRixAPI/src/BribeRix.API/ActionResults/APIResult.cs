@@ -1,4 +1,5 @@
 using BribeRix.API.ActionResults;
+using BrinoTor.Core;
 using Newtonsoft.Json;
 using Serilog;
 using System;

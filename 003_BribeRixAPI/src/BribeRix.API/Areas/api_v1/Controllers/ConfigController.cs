@@ -1,8 +1,8 @@
-using BribeRix.API.Controllers;
-using BribeRix.API.Filters;
-using BribeRix.Models;
-using BribeRix.Models.Validations;
-using BribeRix.Services;
+using BrinoTor.Core.Controllers;
+using BrinoTor.Filters;
+using BrinoTor.Core.Models;
+using BrinoTor.Areas.api_v1.Models;
+using IConfigService = BrinoTor.Core.IProductService;
 using System.Web.Mvc;
 
 namespace BribeRix.API.Areas.api_v1.Controllers

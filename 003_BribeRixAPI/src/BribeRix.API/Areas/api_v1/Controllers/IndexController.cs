@@ -1,5 +1,5 @@
-using BribeRix.API.Controllers;
-using BribeRix.API.Filters;
+using BrinoTor.Core.Controllers;
+using BrinoTor.Filters;
 using BribeRix.Services.Indexing;
 using Nest;
 using Serilog;

@@ -1,7 +1,7 @@
 using System;
-using BribeRix.API.Controllers;
+using BrinoTor.Core.Controllers;
 using System.Web.Mvc;
-using BribeRix.API.Filters;
+using BrinoTor.Filters;
 using BribeRix.Services;
 using Serilog;
 using BribeRix.Models;

@@ -1,8 +1,8 @@
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using BribeRix.API.Controllers;
-using BribeRix.API.Filters;
+using BrinoTor.Core.Controllers;
+using BrinoTor.Filters;
 using BribeRix.Models;
 using BribeRix.Services;
 

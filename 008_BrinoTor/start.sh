@@ -28,8 +28,17 @@ trap stop EXIT
 trap 'exit 143' TERM
 trap 'exit 130' INT
 
-mkdir -p "$drive"
-printf "UPDATE AppSetting SET Value = N'%s' WHERE Name = N'Drive';\n" "${drive//\'/\'\'}" > "$tmp/drive.sql"
+# The code builds Windows paths under Drive (Drive + "\Graphics\Stories", "\Updates\updates.xml"). Here such a
+# tail is one name with backslashes, so Drive ends in "/" and each of those names in the Drive folder is a link
+# to the real folder (or file). The product updates list (App_Data/updates.xml) is put there if none is.
+mkdir -p "$drive/Updates"
+for sub in Graphics/Home Graphics/Custom Graphics/Stories Graphics/Stories/Videos; do
+    mkdir -p "$drive/$sub"
+    ln -sfn "$drive/$sub" "$drive/\\${sub//\//\\}"
+done
+[ -f "$drive/Updates/updates.xml" ] || cp "$here/App_Data/updates.xml" "$drive/Updates/updates.xml"
+ln -sfn "$drive/Updates/updates.xml" "$drive/\\Updates\\updates.xml"
+printf "UPDATE AppSetting SET Value = N'%s/' WHERE Name = N'Drive';\n" "${drive//\'/\'\'}" > "$tmp/drive.sql"
 dotnet "$sqlserver" --port "$BRINOTOR_SQL_PORT" --db "$tmp/brinotor.db" "$here/App_Data/schema.sql" "$tmp/drive.sql" &
 pids+=($!)
 until (exec 3<>"/dev/tcp/127.0.0.1/$BRINOTOR_SQL_PORT") 2>/dev/null; do

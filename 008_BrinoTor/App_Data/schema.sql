@@ -335,8 +335,9 @@ INSERT INTO APIKey (ClientName, Credential, Reserved) VALUES (N'storybar', '6F1C
 
 INSERT INTO UserLinkType (LinkType, LinkOrder) VALUES (N'Bookmark', 1);
 
-INSERT INTO Person (FirstName, LastName, Email) VALUES (N'Site', N'Administrator', N'admin@example.com');
-INSERT INTO UserProfile (UserID, PersonID) VALUES (1, 1);
+-- Two editors, so that one can take a story bar over from the other.
+INSERT INTO Person (FirstName, LastName, Email) VALUES (N'Site', N'Administrator', N'admin@example.com'), (N'Story', N'Editor', N'editor@example.com');
+INSERT INTO UserProfile (UserID, PersonID) VALUES (1, 1), (2, 2);
 
 -- The site's default theme: ThemesActive DefaultTheme '1', UserID 0, DeptMenuId 0.
 INSERT INTO Themes (ThemeID, UserID, ThemeVersion, Font, FontSize, HeaderBorderColor, SiteBackgroundColor, SiteBackgroundPosition,

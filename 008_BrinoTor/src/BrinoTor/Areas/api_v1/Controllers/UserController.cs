@@ -82,6 +82,7 @@ namespace BrinoTor.Areas.api_v1.Controllers
         {
             if (ModelState.IsValid)
             {
+                StoryBarService.IncrementStoryClickTotal(model.StoryID);
                 return APIResponse(StoryBarService.AddUserStoryView(model.StoryID, model.UserID, DateTime.UtcNow));
             }
 
@@ -92,6 +93,7 @@ namespace BrinoTor.Areas.api_v1.Controllers
         {
             if (ModelState.IsValid)
             {
+                StoryBarService.IncrementStoryClickTotal(model.StoryID);
                 return APIResponse(StoryBarService.ChangeUserStoryView(model.StoryID, model.UserID, DateTime.UtcNow));
             }
 

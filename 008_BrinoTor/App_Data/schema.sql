@@ -339,7 +339,7 @@ INSERT INTO UserLinkType (LinkType, LinkOrder) VALUES (N'Bookmark', 1);
 INSERT INTO Person (FirstName, LastName, Email) VALUES (N'Site', N'Administrator', N'admin@example.com'), (N'Story', N'Editor', N'editor@example.com');
 INSERT INTO UserProfile (UserID, PersonID) VALUES (1, 1), (2, 2);
 
--- The site's default theme: ThemesActive DefaultTheme '1', UserID 0, DeptMenuId 0.
+-- The site's default theme: ThemesActive DefaultTheme '1', UserID 0, DeptMenuId 0. LogoVAlign is NULL (never set).
 INSERT INTO Themes (ThemeID, UserID, ThemeVersion, Font, FontSize, HeaderBorderColor, SiteBackgroundColor, SiteBackgroundPosition,
     TopFrameColor, TopFrameBGGraphicPosition, TopFrameEffect, PrimaryColor, SecondaryColor, PrimaryColorLum, SecondaryColorLum,
     HeaderEffect, HeaderBG_Shade, HeaderBG_Position, MenuHeaderEffect, MenuHeaderBG_Shade, MenuHeaderBG_Position,
@@ -348,7 +348,7 @@ INSERT INTO Themes (ThemeID, UserID, ThemeVersion, Font, FontSize, HeaderBorderC
 VALUES (1, 0, 2, N'Arial', N'12px', N'#CCCCCC', N'#FFFFFF', N'top',
     N'#003366', N'1', N'1', N'#003366', N'#6699CC', 20, 60,
     N'1', N'2', N'top', N'1', N'2', N'top',
-    N'1', N'2', N'top', N'middle', N'Default',
+    N'1', N'2', N'top', NULL, N'Default',
     0, 0, 0, 5, 0, 0);
 
 INSERT INTO ThemesActive (ThemeID, UserID, DeptMenuId, DefaultTheme, MenuId) VALUES (1, 0, 0, '1', 0);

@@ -21,11 +21,14 @@ namespace BrinoTor.Tests
         readonly Process process;
         readonly StringBuilder output = new StringBuilder();
         public HttpClient Http { get; }
+        public string Root { get; }
+        public string Drive { get; }
 
         public BrinoTorApp()
         {
             var root = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "BackEnd.slnx"))) root = root.Parent;
+            Root = root.FullName;
             var start = new ProcessStartInfo("bash", "\"" + Path.Combine(root.FullName, "008_BrinoTor", "start.sh") + "\"")
             {
                 UseShellExecute = false,
@@ -36,7 +39,7 @@ namespace BrinoTor.Tests
             start.EnvironmentVariables["BRINOTOR_HTTP_PORT"] = httpPort.ToString();
             start.EnvironmentVariables["BRINOTOR_FASTCGI_PORT"] = FreePort().ToString();
             start.EnvironmentVariables["BRINOTOR_SQL_PORT"] = FreePort().ToString();
-            start.EnvironmentVariables["BRINOTOR_DRIVE"] = Path.Combine(Path.GetTempPath(), "brinotor-drive-" + Guid.NewGuid());
+            start.EnvironmentVariables["BRINOTOR_DRIVE"] = Drive = Path.Combine(Path.GetTempPath(), "brinotor-drive-" + Guid.NewGuid());
             process = new Process { StartInfo = start };
             process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             process.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
@@ -95,6 +98,7 @@ namespace BrinoTor.Tests
                 Process.Start("kill", process.Id.ToString()).WaitForExit();
                 process.WaitForExit(30000);
             }
+            if (Directory.Exists(Drive)) Directory.Delete(Drive, true);
         }
     }
 

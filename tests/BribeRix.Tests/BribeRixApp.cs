@@ -18,11 +18,12 @@ namespace BribeRix.Tests
     {
         // The APIKey of App_Data/briberix.sql
         const string Client = "briberix";
-        const string Credential = "A3D5C7E9-1B2F-4A6C-8E0D-9F1A2B3C4D5E";
+        public const string Credential = "A3D5C7E9-1B2F-4A6C-8E0D-9F1A2B3C4D5E";
 
         readonly Process process;
         readonly StringBuilder output = new StringBuilder();
         readonly HttpClient http;
+        public readonly int HttpPort;
 
         public BribeRixApp()
         {
@@ -34,8 +35,8 @@ namespace BribeRix.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
-            var httpPort = FreePort();
-            start.EnvironmentVariables["BRIBERIX_HTTP_PORT"] = httpPort.ToString();
+            HttpPort = FreePort();
+            start.EnvironmentVariables["BRIBERIX_HTTP_PORT"] = HttpPort.ToString();
             foreach (var name in new[] { "FASTCGI", "SQL", "ES", "IC" })
                 start.EnvironmentVariables["BRIBERIX_" + name + "_PORT"] = FreePort().ToString();
             process = new Process { StartInfo = start };
@@ -45,7 +46,7 @@ namespace BribeRix.Tests
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
 
-            http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{httpPort}/api/v1/"), Timeout = TimeSpan.FromSeconds(60) };
+            http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{HttpPort}/api/v1/"), Timeout = TimeSpan.FromSeconds(60) };
             var until = DateTime.UtcNow.AddMinutes(3);
             while (true)
             {

@@ -25,25 +25,7 @@ for name in SqlServer Elasticsearch IntranetApi; do
 done
 [ -f "$here/bin/BribeRix.API.dll" ] || dotnet build "$here/BribeRix.API.csproj"
 
-tmp="$(mktemp -d)"
-pids=()
-stop() {
-    trap - EXIT INT TERM
-    [ ${#pids[@]} -eq 0 ] || kill "${pids[@]}" 2>/dev/null || true
-    wait 2>/dev/null || true
-    rm -rf "$tmp"
-}
-trap stop EXIT
-trap 'exit 143' TERM
-trap 'exit 130' INT
-
-# waits until the last started program listens on port $1
-listening() {
-    until (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; do
-        kill -0 "${pids[-1]}" 2>/dev/null || exit 1
-        sleep 0.2
-    done
-}
+source "$root/008_BrinoTor/background.sh"
 
 dotnet "$(stub SqlServer)" --port "$BRIBERIX_SQL_PORT" --db "$tmp/briberix.db" "$root/008_BrinoTor/App_Data/schema.sql" "$here/App_Data/briberix.sql" &
 pids+=($!)

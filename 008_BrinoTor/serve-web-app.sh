@@ -8,18 +8,8 @@ app="$(cd "$1" && pwd)"
 http_port="$2"
 fastcgi_port="$3"
 
-tmp="$(mktemp -d)"
+source "$(dirname "$0")/background.sh"
 chmod 755 "$tmp"
-pids=()
-stop() {
-    trap - EXIT INT TERM
-    [ ${#pids[@]} -eq 0 ] || kill "${pids[@]}" 2>/dev/null || true
-    wait 2>/dev/null || true
-    rm -rf "$tmp"
-}
-trap stop EXIT
-trap 'exit 143' TERM
-trap 'exit 130' INT
 
 cat > "$tmp/nginx.conf" <<CONF
 daemon off;

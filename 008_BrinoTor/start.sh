@@ -16,17 +16,7 @@ sqlserver="$root/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll"
 [ -f "$sqlserver" ] || dotnet build "$root/stubs/SqlServer/SqlServer.csproj"
 [ -f "$here/bin/BrinoTor.dll" ] || dotnet build "$here/BrinoTor.csproj"
 
-tmp="$(mktemp -d)"
-pids=()
-stop() {
-    trap - EXIT INT TERM
-    [ ${#pids[@]} -eq 0 ] || kill "${pids[@]}" 2>/dev/null || true
-    wait 2>/dev/null || true
-    rm -rf "$tmp"
-}
-trap stop EXIT
-trap 'exit 143' TERM
-trap 'exit 130' INT
+source "$here/background.sh"
 
 # The code builds Windows paths under Drive (Drive + "\Graphics\Stories", "\Updates\updates.xml"). Here such a
 # tail is one name with backslashes, so Drive ends in "/" and each of those names in the Drive folder is a link
@@ -41,10 +31,7 @@ ln -sfn "$drive/Updates/updates.xml" "$drive/\\Updates\\updates.xml"
 printf "UPDATE AppSetting SET Value = N'%s/' WHERE Name = N'Drive';\n" "${drive//\'/\'\'}" > "$tmp/drive.sql"
 dotnet "$sqlserver" --port "$BRINOTOR_SQL_PORT" --db "$tmp/brinotor.db" "$here/App_Data/schema.sql" "$tmp/drive.sql" &
 pids+=($!)
-until (exec 3<>"/dev/tcp/127.0.0.1/$BRINOTOR_SQL_PORT") 2>/dev/null; do
-    kill -0 "${pids[0]}" 2>/dev/null || exit 1
-    sleep 0.2
-done
+listening "$BRINOTOR_SQL_PORT"
 
 "$here/serve-web-app.sh" "$here" "$http_port" "$fastcgi_port" &
 pids+=($!)

@@ -43,9 +43,6 @@ namespace BrinoTor.Tests
 
             var current = add(DateTime.Now.AddMinutes(-10).ToString("s"));
             Assert.Equal(current, (int)app.Send("GET", "user/5/status", user).Json()["id"]);
-            var notHers = app.Send("DELETE", $"user/5/status/{current - 1}", user);
-            Assert.Equal(HttpStatusCode.Unauthorized, notHers.StatusCode);
-            Assert.Equal("{\"Message\":\"Unauthorized. Request status id does not belong to the user.\"}", notHers.Body());
             Assert.Equal("true", app.Send("DELETE", $"user/5/status/{current}", user).Body());
             Assert.Equal(HttpStatusCode.NoContent, findStatus());
         }

@@ -1,5 +1,10 @@
 using Autofac;
 using Autofac.Core.Lifetime;
+using Autofac.Extras.DynamicProxy;
+using BrinoTor.Core.Interceptors;
+using BrinoTor.Core.Services;
+using Serilog;
+using Serilog.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +34,24 @@ namespace BrinoTor.Core
             DependencyResolver.SetResolver(autofac);
             FilterProviders.Providers.Remove(FilterProviders.Providers.OfType<FilterAttributeFilterProvider>().Single());
             FilterProviders.Providers.Add(autofac);
+        }
+
+        /// <summary>
+        /// Registers what BrinoTor.Core's filters, settings and interceptors need: the logger and its level switch, the
+        /// interceptors, the repository over the connection string, and the AppSetting, APIKey, Security and Product services.
+        /// </summary>
+        public static void RegisterCore(ContainerBuilder builder, ILogger logger, LoggingLevelSwitch levelSwitch, string connectionString)
+        {
+            builder.RegisterInstance(levelSwitch);
+            builder.RegisterInstance(logger).As<ILogger>();
+            builder.RegisterType<InvocationLogger>().PropertiesAutowired();
+            builder.RegisterType<CommandExecutionLogger>().PropertiesAutowired();
+            builder.RegisterType<AppSettingCachingAdvice>().SingleInstance();
+            builder.Register(c => new Repository(connectionString)).As<ICoreRepository>().EnableInterfaceInterceptors().InstancePerRequest();
+            builder.RegisterType<AppSettingService>().As<IAppSettingService>().EnableInterfaceInterceptors().InstancePerRequest();
+            builder.RegisterType<APIKeyService>().As<IAPIKeyService>().EnableInterfaceInterceptors().InstancePerRequest();
+            builder.RegisterType<SecurityService>().As<ISecurityService>().EnableInterfaceInterceptors().InstancePerRequest();
+            builder.RegisterType<ProductService>().As<IProductService>().EnableInterfaceInterceptors().InstancePerRequest();
         }
 
         public static void EndRequest()

@@ -1,6 +1,6 @@
 // Stands in for Elasticsearch 7.17 for the REST calls NEST 7.17.5 makes for BribeRix (003_BribeRixAPI):
 // GET / (product check), GET /_cluster/health, PUT/POST/DELETE /{index}/_doc/{id}, POST [/{index}]/_bulk,
-// POST /{index}/_delete_by_query and GET/POST /{index}/_search (match, multi_match, match_all, term, range, prefix, bool; from/size).
+// POST /{index}/_delete_by_query and GET/POST /{index}/_search (multi_match, match_all, term, range, prefix, bool; from/size).
 // Documents are kept in memory; text fields are matched by lower-cased word tokens.
 // Start: dotnet Elasticsearch.dll --urls http://127.0.0.1:PORT
 using System.Text.Json.Nodes;
@@ -70,15 +70,6 @@ double? Score(JsonNode query, JsonObject source)
     {
         case "match_all":
             return 1;
-        case "match":
-        {
-            var (field, text, options) = Clause(body!, "query");
-            var words = Tokens(Field(source, field)).ToHashSet();
-            var wanted = Tokens(text);
-            int hits = wanted.Count(words.Contains);
-            bool all = (string?)options["operator"] is string op && op.Equals("and", StringComparison.OrdinalIgnoreCase);
-            return hits > 0 && (!all || hits == wanted.Length) ? hits : null;
-        }
         case "multi_match":
         {
             var words = body!["fields"]!.AsArray().SelectMany(f => Tokens(Field(source, f!.ToString().Split('^')[0]))).ToHashSet();
@@ -107,7 +98,7 @@ double? Score(JsonNode query, JsonObject source)
             foreach (var (op, bound) in bounds)
             {
                 int c = CompareValues(actual, bound);
-                if (op == "gte" && c < 0 || op == "gt" && c <= 0 || op == "lte" && c > 0 || op == "lt" && c >= 0) return null;
+                if (op == "gte" && c < 0 || op == "lte" && c > 0) return null;
             }
             return 1;
         }
@@ -117,12 +108,7 @@ double? Score(JsonNode query, JsonObject source)
             double score = 0;
             foreach (var q in Clauses("must"))
                 if (Score(q, source) is double s) score += s; else return null;
-            if (Clauses("filter").Any(q => Score(q, source) == null) || Clauses("must_not").Any(q => Score(q, source) != null))
-                return null;
-            var should = Clauses("should").Select(q => Score(q, source)).ToList();
-            if (should.Count > 0 && should.All(s => s == null) && !Clauses("must").Any() && !Clauses("filter").Any())
-                return null;
-            return score + should.Sum(s => s ?? 0);
+            return Clauses("filter").Any(q => Score(q, source) == null) ? null : score;
         }
         default:
             throw new NotSupportedException("query " + kind);

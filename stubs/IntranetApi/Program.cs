@@ -1,5 +1,4 @@
-// Stands in for the IC (intranet) REST API as DataBridgeTask (001_DataBridge) calls it, and for the
-// GET /siteadmin/reloadAppSettings call of BrinoTor's IntegrationService (008_BrinoTor).
+// Stands in for the IC (intranet) REST API as DataBridgeTask (001_DataBridge) calls it.
 // Content and events come from the JSON data file given by --data (re-read on each request):
 // { "settings":{}, "sites":[], "applications":[], "pages":[], "items":[], "people":[], "departments":[], "locations":[],
 //   "itemEvents":[], "pageEvents":[], "searchEvents":[] }
@@ -57,8 +56,6 @@ IResult Events(HttpContext http, string name)
         .Select(e => (at: DateTimeOffset.Parse((string)e["Timestamp"], CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal), e))
         .Where(x => x.at > since && x.at <= before).OrderBy(x => x.at).Select(x => x.e), false);
 }
-
-app.MapGet("/siteadmin/reloadAppSettings", () => Results.Text((Data()["settings"] ?? new JsonObject()).ToJsonString(), "application/json"));
 
 var api = app.MapGroup("/" + (app.Configuration["apipath"] ?? "api")).AddEndpointFilter(async (context, next) =>
     context.HttpContext.Request.Headers.Authorization == basicAuth ? await next(context) : Results.Unauthorized());

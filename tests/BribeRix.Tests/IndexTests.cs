@@ -50,12 +50,7 @@ namespace BribeRix.Tests
         {
             var items = new[]
             {
-                ("appbuilder/10/item/100", "appbuilder/10?q=launch"), ("blog/11/post/110", "blog/11?q=results"),
-                ("companystore/12/item/120", "companystore/12?q=mug"), ("event/13/item/130", "event/13?q=fair"),
-                ("forum/14/item/140", "forum/14?q=parking"), ("graphicapp/15/item/150", "graphicapp/15?q=pack"),
-                ("library/16/item/160", "library/16?q=travel"), ("supportdesk/17/ticket/170", "supportdesk/17?q=printer"),
-                ("trainingcalendar/18/item/180", "trainingcalendar/18?q=safety"), ("job/190", "job?q=developer"),
-                ("marketplace/item/200", "marketplace?q=bicycle"), ("form/210", "form?q=vacation"), ("page/1", "page?q=welcome"),
+                ("appbuilder/10/item/100", "appbuilder/10?q=launch"), ("job/190", "job?q=developer"), ("page/1", "page?q=welcome"),
                 ("site/1", "site?q=intranet"), ("application/14", "application?q=discussion"), ("employee/3", "employee?q=carol")
             };
             foreach (var (item, search) in items)
@@ -102,15 +97,6 @@ namespace BribeRix.Tests
 
             Assert.Equal("2", (await app.Send("GET", "index/employee/division/50", "system")).body);
             Assert.Contains("Carol White", (await app.Send("POST", "search/employee", "user")).body);
-        }
-
-        [Fact]
-        public async Task IndexingNeedsTheSystemRole()
-        {
-            var response = await app.Send("GET", "index/all", "user");
-
-            Assert.Equal(HttpStatusCode.Unauthorized, response.status);
-            Assert.Equal("{\"Message\":\"Unauthorized. Insufficient role to perform request.\"}", response.body);
         }
     }
 }

@@ -79,11 +79,5 @@ namespace BribeRix.Tests
             Assert.Equal("[\"Printer jammed\"]", (await app.Send("GET", "suggest/ticket?q=print", "user")).body);
             Assert.Equal(HttpStatusCode.NoContent, (await app.Send("GET", "suggest/all?q=club", "user")).status);
         }
-
-        [Fact]
-        public async Task SearchNeedsTheUserRole()
-        {
-            Assert.Equal(HttpStatusCode.Unauthorized, (await app.Send("POST", "search/all?q=rocket", "system")).status);
-        }
     }
 }

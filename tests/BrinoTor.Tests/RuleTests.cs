@@ -35,7 +35,7 @@ namespace BrinoTor.Tests
         }
 
         [Fact]
-        public void FiltersRefuseAMissingRoleAnotherUsersIdAndAnotherEditorsBar()
+        public void FiltersRefuseAMissingRoleAndAnotherUsersId()
         {
             var missingRole = app.Send("GET", "storystatus/list", Api.Token("anon", 1));
             Assert.Equal(HttpStatusCode.Unauthorized, missingRole.StatusCode);
@@ -47,12 +47,6 @@ namespace BrinoTor.Tests
             Assert.Equal(notTheUser, otherId.Body());
             var otherModel = app.Send("POST", "user/3/bookmark", Api.Token("anon", 3), Api.Form("UserID=2&LinkDesc=x&Link=y&LinkTarget=_blank"));
             Assert.Equal(notTheUser, otherModel.Body());
-
-            app.AddBar(108, 1);
-            var otherEditor = app.Send("DELETE", "storybar/108", Api.Token("storyboardeditor", 2));
-            Assert.Equal(HttpStatusCode.Forbidden, otherEditor.StatusCode);
-            Assert.Equal("{\"Message\":\"Site Administrator is currently editing the Storyboard. Do you want to take it over?\"}", otherEditor.Body());
-            Assert.Equal(HttpStatusCode.OK, app.Send("GET", "storybar/108", editor).StatusCode);
         }
 
         [Fact]

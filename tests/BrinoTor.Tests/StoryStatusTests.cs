@@ -49,7 +49,7 @@ namespace BrinoTor.Tests
             var response = await Get("storystatus/list", token);
 
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
-            Assert.Contains("Message", await response.Content.ReadAsStringAsync());
+            Assert.Equal("{\"Message\":\"Invalid signature.\"}", await response.Content.ReadAsStringAsync());
         }
     }
 }

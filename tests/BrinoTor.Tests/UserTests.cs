@@ -60,6 +60,7 @@ namespace BrinoTor.Tests
             var first = (DateTime)listed()["viewDate"];
             app.Send("PUT", $"storybar/106/story/{story}/view", viewer, Api.Form($"StoryID={story}&UserID=7")).EnsureSuccessStatusCode();
             Assert.True((DateTime)listed()["viewDate"] > first);
+            Assert.Equal(HttpStatusCode.BadRequest, app.Send("POST", $"storybar/106/story/{story}/view", viewer, Api.Form($"StoryID={story}&UserID=7")).StatusCode);
 
             Assert.Equal(2, (int)app.Send("GET", $"storybar/106/story/{story}", Api.Token("storyboardeditor", 1)).Json()["clickTotal"]);
         }

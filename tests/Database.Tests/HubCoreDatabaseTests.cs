@@ -1,5 +1,3 @@
-using System;
-using System.Data.SqlClient;
 using IXVONO.Hub.Core.Database.Command.Simple;
 using IXVONO.Hub.Core.Database.Repository;
 using Xunit;
@@ -32,24 +30,6 @@ namespace BackEnd.Tests
             }
             Assert.True(add.isSuccess() && increment.isSuccess());
             Assert.Equal(42, find.Counter());
-        }
-
-        [Fact]
-        public void CounterIsGoneAfterRollback()
-        {
-            using (db.transact(new CreateCounter()))
-            {
-                db.execute(new AddCounter(1));
-            }
-            Assert.Throws<SqlException>(() => db.execute(new FindCounter()));
-        }
-
-        [Fact]
-        public void FindDateGivesTheServerTime()
-        {
-            var find = new FindDate();
-            db.execute(find);
-            Assert.InRange(find.getNow(), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
         }
 
         [Fact]

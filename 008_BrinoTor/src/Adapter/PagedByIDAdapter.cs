@@ -9,7 +9,7 @@ using System.Data;
 
 namespace BrinoTor.Core.Adapter
 {
-    public class PagedByIDAdapter<T> : IDataTable, IDatabaseCommand where T : BaseDataTableCommand
+    public class PagedByIDAdapter<T> : IDataTable where T : BaseDataTableCommand
     {
         protected T innerCommand;
         protected int start;

@@ -75,8 +75,9 @@ namespace BrinoTor.Areas.api_v1.Controllers
         {
             if (ModelState.IsValid)
             {
+                var view = StoryBarService.AddUserStoryView(model.StoryID, model.UserID, DateTime.UtcNow);
                 StoryBarService.IncrementStoryClickTotal(model.StoryID);
-                return APIResponse(StoryBarService.AddUserStoryView(model.StoryID, model.UserID, DateTime.UtcNow));
+                return APIResponse(view);
             }
 
             return APIResponse(ModelStateException());
@@ -86,8 +87,9 @@ namespace BrinoTor.Areas.api_v1.Controllers
         {
             if (ModelState.IsValid)
             {
+                var view = StoryBarService.ChangeUserStoryView(model.StoryID, model.UserID, DateTime.UtcNow);
                 StoryBarService.IncrementStoryClickTotal(model.StoryID);
-                return APIResponse(StoryBarService.ChangeUserStoryView(model.StoryID, model.UserID, DateTime.UtcNow));
+                return APIResponse(view);
             }
 
             return APIResponse(ModelStateException());

@@ -63,7 +63,7 @@ namespace BrinoTor.Core.Commands.UserLinks
             return "INSERT UserLinks (UserID, LinkDesc, Link, LinkTarget, LinkTypeID, LinkSubTypeId, MenuId, ItemId, ContentId, DateCreated) " +
                     @"OUTPUT INSERTED.*                        
                     VALUES 
-                        (@UserID, @LinkDesc, @Link, @LinkTarget, @LinkTypeID, @LinkSubTypeId, @MenuId, @ItemID, @ContentId, @DateCreated);";
+                        (@UserID, @LinkDesc, @Link, @LinkTarget, @LinkTypeID, @LinkSubTypeId, @MenuId, @ItemId, @ContentId, @DateCreated);";
         }
         public UserLink Result()
         {

@@ -1,9 +1,6 @@
-using System.Threading.Tasks;
-
 namespace BrinoTor.Core
 {
     public interface IIntegrationService
     {
-        Task<bool> NotifyAppSettingChange();
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for the IC (intranet) REST API as DataBridgeTask (001_DataBridge) calls it.
+// Stands in for the IC (intranet) REST API as DataBridgeTask (001_DataBridge) and BribeRix's SearchIndexingService (003_BribeRixAPI) call it.
 // Content and events come from the JSON data file given by --data (re-read on each request):
 // { "settings":{}, "sites":[], "applications":[], "pages":[], "items":[], "people":[], "departments":[], "locations":[],
 //   "itemEvents":[], "pageEvents":[], "searchEvents":[] }

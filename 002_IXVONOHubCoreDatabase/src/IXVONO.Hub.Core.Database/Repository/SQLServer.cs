@@ -96,7 +96,15 @@ namespace IXVONO.Hub.Core.Database.Repository
 
 			scope = new TransactionScope(transaction, connection);
 
-			execute(scope, adapter);
+			try
+			{
+				execute(scope, adapter);
+			}
+			catch
+			{
+				scope.Dispose();
+				throw;
+			}
 			
 			return scope;
 		}

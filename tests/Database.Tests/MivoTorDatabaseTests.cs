@@ -1,5 +1,6 @@
 using MivoTor.Database.Command.Simple;
 using MivoTor.Database.Repository;
+using System.Data.SqlClient;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -48,6 +49,12 @@ namespace BackEnd.Tests
             using (db.transact(new CreateCounter())) { }
             var create = new CreateCounter();
             db.execute(create);
+            Assert.True(create.isSuccess());
+
+            // A scope whose first command fails is rolled back and closed: later commands do not join it.
+            Assert.ThrowsAny<SqlException>(() => db.transact(new FindCounter()));
+            db.execute(new CreateCounter());
+            db.execute(create = new CreateCounter());
             Assert.True(create.isSuccess());
         }
     }

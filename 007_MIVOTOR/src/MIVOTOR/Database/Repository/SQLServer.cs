@@ -93,7 +93,15 @@ namespace MivoTor.Database.Repository
             SqlTransaction transaction = connection.BeginTransaction();
             scope = new TransactionScope(transaction, connection);
 
-            execute(scope, adapter);
+            try
+            {
+                execute(scope, adapter);
+            }
+            catch
+            {
+                scope.Dispose();
+                throw;
+            }
 
             return scope;
         }

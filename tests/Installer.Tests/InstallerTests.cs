@@ -47,5 +47,17 @@ namespace Installer.Tests
             Assert.Equal(File.ReadAllText(Sample), File.ReadAllText(file));
             File.Delete(file);
         }
+
+        // A new module fails under Mono at the folder rights (GetAccessControl), after the site was stopped: exit 1, the site started again.
+        [Fact]
+        public void NewModuleThatFailsExits1WithSiteStartedAgain()
+        {
+            var file = Copy();
+            Assert.Equal(1, Install(file, @"C:\inetpub\intranet", @"C:\inetpub\modules\BribeRix", "BribeRix", "intranet.example", "http", "/modules"));
+            var site = XDocument.Load(file).Descendants("site").Single(e => (string)e.Attribute("name") == "Intranet");
+            Assert.Equal("Started", (string)site.Attribute("state"));
+            Assert.DoesNotContain(site.Elements("application"), e => (string)e.Attribute("path") == "/modules/BribeRix");
+            File.Delete(file);
+        }
     }
 }

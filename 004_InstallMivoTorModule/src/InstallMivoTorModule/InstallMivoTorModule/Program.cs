@@ -8,6 +8,7 @@ namespace InstallMivoTorModule
     {
         static int Main(string[] args)
         {
+            Site stoppedSite = null;
             try
             {
                 string path = args[0];
@@ -112,6 +113,7 @@ namespace InstallMivoTorModule
 
                     System.Console.WriteLine("Stopping Site.");
                     currentSite.Stop();
+                    stoppedSite = currentSite;
 
                     System.Console.WriteLine("Setting Pool name.");
                     currentSite.ApplicationDefaults.ApplicationPoolName = connectorAppPool.Name;
@@ -186,6 +188,10 @@ namespace InstallMivoTorModule
             catch(Exception error)
             {
                 System.Console.WriteLine("ERROR: {0}", error);
+                if (stoppedSite != null)
+                {
+                    stoppedSite.Start();
+                }
                 return 1;
             }
 

@@ -28,7 +28,7 @@ IResult List(HttpContext http, IEnumerable<JsonNode> rows, bool byId = true)
     string body = new JsonArray(page.Select(k => k.row).ToArray()).ToJsonString();
     string etag = "\"" + Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(body)))[..16] + "\"";
     http.Response.Headers.ETag = etag;
-    if (http.Request.Headers["ETag"] == etag)
+    if (http.Request.Headers.IfNoneMatch == etag)
         return Results.StatusCode(304);
     if (inRange.Count > page.Count)
         http.Response.Headers.Append("Link", $"<{http.Request.Scheme}://{http.Request.Host}{http.Request.PathBase}{http.Request.Path}?first={page[^1].key + 1}&limit={limit}{(query.ContainsKey("last") ? "&last=" + last : "")}>; rel=\"next\"");

@@ -133,7 +133,7 @@ namespace MivoTor.DataBridge
 
         public Uri StatsResource(string path)
         {
-            return new Uri($"{Config.Stats.APIPath}/{StatsResources.Resource}?Path={path}", UriKind.Relative);
+            return new Uri($"{Config.Stats.APIPath}/{StatsResources.Resource}?Path={HttpUtility.UrlEncode(path)}", UriKind.Relative);
         }
 
         public string StatsBlock(int resourceId)

@@ -675,7 +675,7 @@ namespace MivoTor.AutomatedTask
                 {
                     RequestUri = new Uri(block.URI, UriKind.Relative)
                 };
-                request.Headers.Add("ETag", block.ETag);
+                request.Headers.Add("If-None-Match", block.ETag);
 
                 var response = await Constants.ICClient.SendAsync(request);
 
@@ -747,7 +747,7 @@ namespace MivoTor.AutomatedTask
             {
                 RequestUri = new Uri(final.URI, UriKind.Relative)
             };
-            lastRequest.Headers.Add("ETag", final.ETag);
+            lastRequest.Headers.Add("If-None-Match", final.ETag);
 
             var lastResponse = await Constants.ICClient.SendAsync(lastRequest);
 

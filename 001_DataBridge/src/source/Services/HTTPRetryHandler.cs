@@ -20,7 +20,8 @@ namespace MivoTorDataBridge
 
             for (var retry = 0; retry < MaxRetries && !response.IsSuccessStatusCode && response.StatusCode != HttpStatusCode.Gone && response.StatusCode != HttpStatusCode.NotModified; retry++)
             {
-                await Task.Delay(1000 * 10);
+                response.Dispose();
+                await Task.Delay(1000 * 10, cancellationToken);
                 response = await base.SendAsync(request, cancellationToken);
             }
 

@@ -23,7 +23,8 @@ namespace BribeRixIndexingTask
 
 			while (retry < MaxRetries && !(response.IsSuccessStatusCode || response.StatusCode==HttpStatusCode.Gone || response.StatusCode==HttpStatusCode.NotModified))
 			{
-				await Task.Delay(10000);
+				response.Dispose();
+				await Task.Delay(10000, cancellationToken);
 				response = await base.SendAsync(request, cancellationToken);
 				retry++;
 			}

@@ -1,6 +1,7 @@
 // Stands in for Elasticsearch 7.17 for the REST calls NEST 7.17.5 makes for BribeRix (003_BribeRixAPI):
 // GET / (product check), GET /_cluster/health, PUT/POST/DELETE /{index}/_doc/{id}, POST [/{index}]/_bulk,
-// POST /{index}/_delete_by_query and GET/POST /{index}/_search (multi_match, match_all, term, range, prefix, bool; from/size).
+// POST /{index}/_delete_by_query and GET/POST /{index}/_search (multi_match, match_all, term, range, prefix, bool; from/size,
+// a negative from refused with 400 as Elasticsearch does).
 // Documents are kept in memory; text fields are matched by lower-cased word tokens.
 // Start: dotnet Elasticsearch.dll --urls http://127.0.0.1:PORT
 using System.Text.Json.Nodes;
@@ -193,6 +194,8 @@ app.MapMethods("/{index}/_search", ["GET", "POST"], async (HttpRequest request, 
             return Json(new JsonObject { ["error"] = new JsonObject { ["type"] = "index_not_found_exception", ["reason"] = "no such index [" + index + "]" }, ["status"] = 404 }, 404);
     var matching = Matching(index, body["query"]);
     int from = (int?)body["from"] ?? 0, size = (int?)body["size"] ?? 10;
+    if (from < -1)
+        return Json(new JsonObject { ["error"] = new JsonObject { ["type"] = "illegal_argument_exception", ["reason"] = "[from] parameter cannot be negative, found [" + from + "]" }, ["status"] = 400 }, 400);
     var hits = new JsonArray(matching.Skip(from).Take(size).Select(d => (JsonNode)new JsonObject
     {
         ["_index"] = index, ["_type"] = "_doc", ["_id"] = d.id, ["_score"] = d.score, ["_source"] = d.source.DeepClone()

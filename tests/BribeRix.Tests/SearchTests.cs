@@ -52,6 +52,11 @@ namespace BribeRix.Tests
             var last = await app.Send("POST", "search/all?page=8&perPage=5", "user");
             Assert.Equal(2, Ids(last.body).Length);
             Assert.DoesNotContain("rel=\"next\"", string.Join(",", last.response.Headers.GetValues("Link")));
+
+            // Page 0 asks Elasticsearch for a negative from, which it refuses: an error, not an empty page.
+            var refused = await app.Send("POST", "search/all?page=0&perPage=5", "user");
+            Assert.Equal(HttpStatusCode.BadRequest, refused.status);
+            Assert.Equal("[\"Elasticsearch search failed\"]", refused.body);
         }
 
         [Fact]

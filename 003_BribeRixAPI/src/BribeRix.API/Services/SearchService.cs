@@ -88,6 +88,8 @@ namespace BribeRix.Services
                     && +q.DateRange(r => r.Field(e => e.Timestamp).GreaterThanOrEquals(filter?.StartDate).LessThanOrEquals(filter?.EndDate)))
                 .From((page - 1) * perPage)
                 .Size(perPage));
+            if (!response.IsValid)
+                throw new Exception("Elasticsearch search failed", response.OriginalException);
 
             return new PagedModels<SearchEntity>(page, perPage) { Models = response.Documents, Total = (int)response.Total };
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -41,6 +42,8 @@ namespace BribeRix.Services
             var response = await Client.SearchAsync<SearchEntity>(s => s
                 .Query(x => x.Prefix(p => p.Field(e => e.Title.Suffix("keyword")).Value(q).CaseInsensitive()) && +x.Term(e => e.Type, type))
                 .Size(10));
+            if (!response.IsValid)
+                throw new Exception("Elasticsearch search failed", response.OriginalException);
 
             return response.Documents.Select(e => e.Title).Distinct().ToList();
         }

@@ -38,7 +38,7 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         {
             if (ModelState.IsValid)
             {
-                if (q != "")
+                if (!string.IsNullOrEmpty(q))
                     return APIResponse(Service.SearchAll(q, model, page, perPage));
                 else
                     return APIResponse(Service.MatchAll(model, page, perPage));

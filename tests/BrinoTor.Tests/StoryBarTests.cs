@@ -48,6 +48,7 @@ namespace BrinoTor.Tests
             Assert.Equal(2, (int)taken["userID"]);
             Assert.Equal("Story Editor", (string)taken["lastModifiedBy"]["fullName"]);
             Assert.Equal(HttpStatusCode.Forbidden, app.Send("PUT", "storybar/102/manage", editor, Api.Form("ID=102&UserID=1&Override=false")).StatusCode);
+            Assert.Equal(HttpStatusCode.Forbidden, app.Send("PUT", "storybar/102/manage/", editor, Api.Form("ID=102&UserID=1&Override=false")).StatusCode);
         }
 
         [Fact]
@@ -74,6 +75,13 @@ namespace BrinoTor.Tests
             Assert.Equal("true", app.Send("DELETE", $"storybar/103/story/{id}", editor).Body());
             Assert.False(File.Exists(image) || File.Exists(clip));
             Assert.Equal(HttpStatusCode.NoContent, app.Send("GET", $"storybar/103/story/{id}", editor).StatusCode);
+
+            // a story without a video changed to a video story with its upload
+            var still = app.AddStory(103, "Still");
+            var toVideo = app.Send("PUT", "storybar/103/story", editor, Api.Multipart(
+                $"ID={still}&StoryBarID=103&StoryTypeID=3&StoryStatusID=2&UserID=1&Title=Still&Video=still.mp4&Link=http%3A%2F%2Fexample.com&Target=_blank",
+                Tuple.Create("video_file", "still.mp4", video)));
+            Assert.Equal("still.mp4", (string)toVideo.Json()["video"]);
         }
 
         [Fact]
@@ -86,6 +94,7 @@ namespace BrinoTor.Tests
 
             Assert.Equal(new[] { two, one, draft }, app.Send("GET", "storybar/104/stories", editor).Ids());
             Assert.Equal(new[] { two, one }, app.Send("GET", "storybar/104/stories?published=true", Api.Token("anon", 9)).Ids());
+            Assert.Equal(new[] { two, one }, app.Send("GET", "storybar/104/stories", Api.Token("anon", 9)).Ids());
         }
 
         [Fact]

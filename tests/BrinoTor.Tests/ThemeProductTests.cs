@@ -25,17 +25,22 @@ namespace BrinoTor.Tests
             Assert.Equal("Arial", (string)theme["font"]);
             Assert.False((bool)theme["headerGradient"]);
 
-            var changed = app.Send("PUT", "theme/simple", designer, Api.Multipart(
-                "ThemeID=1&ThemeVersion=2&Font=Verdana&FontSize=14px&FixedWidth=false&SiteWidth=1000&TopFrameHeight=120&TopMenuHeight=50" +
+            Func<string, Tuple<string, string, byte[]>, System.Net.Http.HttpResponseMessage> change = (siteWidth, file) => app.Send("PUT", "theme/simple", designer, Api.Multipart(
+                $"ThemeID=1&ThemeVersion=2&Font=Verdana&FontSize=14px&FixedWidth=false&SiteWidth={siteWidth}&TopFrameHeight=120&TopMenuHeight=50" +
                 "&HeaderGradient=true&HeaderBorderColor=%23CCCCCC&SiteBGColor=%23F0F0F0&SiteBGPosition=top&TopFrameColor=%23224466" +
                 "&TopFrameBGAlignCenter=true&TopFrameEffect=1&PrimaryColor=%23336699&SecondaryColor=%2399CCFF&TopFrameCompact=false&TopFrameGraphicPadding=10",
-                Tuple.Create("topframegraphic_file", "logo.png", Api.Png(300, 120))));
-            Assert.Equal("true", changed.Body());
+                file));
+            var home = Path.Combine(app.Drive, "Graphics", "Home");
+            var refused = change("1000", Tuple.Create("sitebgimage_file", "page.aspx", new byte[] { 60, 37 }));
+            Assert.Equal("[\"page.aspx is not an image file!\"]", refused.Body());
+            Assert.False(File.Exists(Path.Combine(home, "page.aspx")));
+            Assert.Equal("true", change("", Tuple.Create("sitebgimage_file", "bg.png", Api.Png(4, 4))).Body());
+            Assert.Equal("", (string)app.Send("GET", "theme/simple", designer).Json()["siteWidth"]);   // empty: 100% wide
+            Assert.Equal("true", change("1000", Tuple.Create("topframegraphic_file", "logo.png", Api.Png(300, 120))).Body());
 
             theme = app.Send("GET", "theme/simple", designer).Json();
             Assert.Equal(new object[] { "Verdana", "1000", "120", "logo.png", true, true },
                 new object[] { (string)theme["font"], (string)theme["siteWidth"], (string)theme["topFrameHeight"], (string)theme["topFrameGraphic"], (bool)theme["headerGradient"], (bool)theme["topFrameBGAlignCenter"] });
-            var home = Path.Combine(app.Drive, "Graphics", "Home");
             Assert.Equal(new Size(250, 100), Api.ImageSize(Path.Combine(home, "Top_logo.png")));     // 120 - 2 * 10 high
             Assert.Equal(new Size(75, 30), Api.ImageSize(Path.Combine(home, "Compact_logo.png")));   // 50 - 2 * 10 high
         }

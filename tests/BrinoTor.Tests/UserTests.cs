@@ -45,6 +45,10 @@ namespace BrinoTor.Tests
             Assert.Equal(current, (int)app.Send("GET", "user/5/status", user).Json()["id"]);
             Assert.Equal("true", app.Send("DELETE", $"user/5/status/{current}", user).Body());
             Assert.Equal(HttpStatusCode.NoContent, findStatus());
+
+            // a status that has started and ends later is current
+            var until = (int)app.Send("POST", "user/5/status", user, Api.Form($"UserID=5&IconID=1&Comments=Away&Start={DateTime.Now.AddMinutes(-5):s}&End={DateTime.Now.AddHours(1):s}")).Json()["id"];
+            Assert.Equal(until, (int)app.Send("GET", "user/5/status", user).Json()["id"]);
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace BrinoTor.Filters
 
                 if (filterContext.ActionParameters.ContainsKey("model"))
                 {
-                    var route = filterContext.HttpContext.Request.Path.Split('/');
+                    var route = filterContext.HttpContext.Request.Path.TrimEnd('/').Split('/');
                     var method = route[route.Length - 1];
 
                     switch (method)

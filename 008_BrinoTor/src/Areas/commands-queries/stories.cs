@@ -356,7 +356,7 @@ namespace BrinoTor.Core.Commands.Stories {
                     WHERE
                         s.StoryBarID = @StoryBarID
                     AND
-                        so.Ordinal BETWEEN @First AND @Last
+                        ISNULL(so.Ordinal,0) BETWEEN @First AND @Last
                     ORDER BY 
                         ISNULL(so.Ordinal,0) ASC,
                         s.LastModified DESC";

@@ -31,9 +31,9 @@ namespace BrinoTor.Core.Commands.UserLinkTypes
 
         public IEnumerable<UserLinkType> Result()
         {
-            var model = new UserLinkType();
             foreach (var row in this.results())
             {
+                var model = new UserLinkType();
                 model.From(this);
                 yield return model;
             }

@@ -51,9 +51,9 @@ namespace BrinoTor.Core.Commands.UserLinks
             return new SqlParameter[] {
                 new SqlParameter("@ID", ID),
                 UserIDParameter,
-                new SqlParameter("@LinkDesc", LinkDesc),
-                new SqlParameter("@Link", Link),
-                new SqlParameter("@LinkTarget", LinkTarget),
+                new SqlParameter("@LinkDesc", (object)LinkDesc ?? DBNull.Value),
+                new SqlParameter("@Link", (object)Link ?? DBNull.Value),
+                new SqlParameter("@LinkTarget", (object)LinkTarget ?? DBNull.Value),
                 LinkTypeIDParameter,
                 LinkSubTypeIdParameter,
                 MenuIdParameter,

@@ -54,9 +54,9 @@ namespace BrinoTor.Core.Commands.UserLinks
 
         public IEnumerable<UserLink> Result()
         {
-            var model = new UserLink();
             foreach (var row in this.results())
             {
+                var model = new UserLink();
                 model.From(this);
                 yield return model;
             }

@@ -65,7 +65,8 @@ namespace BrinoTor.Areas.api_v1.Models {
         /// <summary>
         /// The width of the Site in pixels or an empty string for 100%.
         /// </summary>
-        [Required]
+        [Required(AllowEmptyStrings = true)]
+        [DisplayFormat(ConvertEmptyStringToNull = false)]
         public string SiteWidth { get; set; }
         /// <summary>
         /// The Theme Top Frame Height in pixels, rems, etc.

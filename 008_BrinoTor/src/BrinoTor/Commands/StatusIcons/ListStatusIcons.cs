@@ -35,11 +35,11 @@ namespace BrinoTor.Core.Commands.StatusIcons
         {
 
 
-            var model = new StatusIcon();
 
 
             foreach (int ID in this.results())
             {
+                var model = new StatusIcon();
 
                 model.From(this);
 

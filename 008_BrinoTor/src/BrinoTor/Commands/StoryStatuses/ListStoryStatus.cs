@@ -31,11 +31,11 @@ namespace BrinoTor.Core.Commands.StoryStatuses
         {
 
 
-            var model = new StoryStatus();
 
 
             foreach (int ID in this.results())
             {
+                var model = new StoryStatus();
 
                 model.From(this);
 

@@ -36,11 +36,11 @@ namespace BrinoTor.Core.Commands.ThemesActive
         {
 
 
-            var model = new ThemeActive();
 
 
             foreach (int ID in this.results())
             {
+                var model = new ThemeActive();
 
                 model.From(this);
 

@@ -60,10 +60,10 @@ namespace BrinoTor.Core.Commands.UserStories
 
         public IEnumerable<UserStory> Result()
         {
-            var model = new UserStory();
             
             foreach (int ID in this.results())
             {
+                var model = new UserStory();
                 model.From(this);
                 yield return model;
             }

@@ -39,7 +39,7 @@ namespace BrinoTor.Core.Interceptors
             }
             foreach (System.Data.SqlClient.SqlParameter param in command.getParamters())
             {
-                query = query.Replace(param.ParameterName, "'" + param.Value.ToString() + "'");
+                query = query.Replace(param.ParameterName, "'" + param.Value?.ToString() + "'");
             }
             return query;
         }

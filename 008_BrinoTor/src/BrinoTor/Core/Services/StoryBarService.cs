@@ -129,7 +129,7 @@ namespace BrinoTor.Core.Services
             var removeCommand = new RemoveStoryBar(Repository, ID);
             if (!removeCommand.execute()) { throw new Exception($"Unable to remove StoryBar with ID {ID}!"); }
 
-            return removeCommand.execute();
+            return removeCommand.isSuccess();
         } //RemoveStoryBar()
 
         #endregion "StoryBar"
@@ -232,7 +232,7 @@ namespace BrinoTor.Core.Services
                 //Delete the original video
                 if (StoryTypeID == 3)
                 {
-                    if (s.Video != Video)
+                    if (s.Video != null && s.Video != Video)
                     {
                         var appsetting = AppSettingService.FindAppSetting("Drive");
                         string dir = appsetting.Value + @"\Graphics\Stories\Videos";
@@ -448,10 +448,13 @@ namespace BrinoTor.Core.Services
 
             //Get the current order and the last story order
             var storyOrdering = FindStoryOrderForStory(ID);
-            var lastStoryOrdering = FindLastStoryOrderForStoryBar(storyOrdering.StoryBarID);
+            if (storyOrdering != null)
+            {
+                var lastStoryOrdering = FindLastStoryOrderForStoryBar(storyOrdering.StoryBarID);
 
-            //Move story to end of list before moving it
-            ReorderStoryBarStories(storyOrdering.StoryBarID, storyOrdering.Ordinal, lastStoryOrdering.Ordinal);
+                //Move story to end of list before moving it
+                ReorderStoryBarStories(storyOrdering.StoryBarID, storyOrdering.Ordinal, lastStoryOrdering.Ordinal);
+            }
 
             //Remove the story from storyordering table.
             RemoveStoryOrderForStory(ID);

@@ -347,7 +347,7 @@ namespace BrinoTor.Core.Services
 
             theme.SiteSideBorders = simple.TopFrameColor == "transparent" ? 0 : 1; // Never use the left border when top frame is transparent
 
-            float lum = simple.TopFrameColor != "transparent" ? Luminosity(simple.TopFrameColor) : Luminosity(simple.SiteBGColor);
+            float lum = simple.TopFrameColor != null && simple.TopFrameColor != "transparent" ? Luminosity(simple.TopFrameColor) : Luminosity(simple.SiteBGColor);
 
             if ((oldTopFrameColor != simple.TopFrameColor && simple.TopFrameColor != "transparent") || 
                 oldSiteBackgroundColor != simple.SiteBGColor)
@@ -387,7 +387,7 @@ namespace BrinoTor.Core.Services
 
             if (simple.SecondaryColor != theme.SecondaryColor)
             {
-                lum = Luminosity(simple.SecondaryColor);
+                lum = string.IsNullOrEmpty(simple.SecondaryColor) ? 255 : Luminosity(simple.SecondaryColor);
                 string best = lum > 179 ? "#333333" : "#ffffff";
 
                 theme.SecondaryColor = simple.SecondaryColor;
@@ -450,7 +450,7 @@ namespace BrinoTor.Core.Services
                 theme.SubHeaderLinkHoverColor = "#000000";
                 theme.ContentTextHighlight = "#FF9C00";
                 string best = simple.SecondaryColor;
-                if (simple.SecondaryColor == "" || Luminosity(simple.SecondaryColor) > 179 )
+                if (string.IsNullOrEmpty(simple.SecondaryColor) || Luminosity(simple.SecondaryColor) > 179 )
                 {
                     best = "#333333";
                 }
@@ -524,6 +524,8 @@ namespace BrinoTor.Core.Services
                         {
                             // regex clean the name, this should be sufficient for now
                             string cleanName = Regex.Replace(curFile.FileName, "[^0-9a-zA-Z-_.]+", "");
+                            if (!Regex.IsMatch(cleanName, @"\.(jpe?g|png|gif|bmp)$", RegexOptions.IgnoreCase))
+                                throw new Exception($"{cleanName} is not an image file!");
                             switch (file.ToLower())
                             {
                                 case "sitebgimage_file":

@@ -32,9 +32,9 @@ namespace BrinoTor.Core.Commands.AppSettings
 
         public IEnumerable<AppSetting> Result()
         {
-            AppSetting model = new AppSetting();
             foreach (int RowsAffected in this.results())
             {
+                AppSetting model = new AppSetting();
                 model.From(this);
                 yield return model;
             }

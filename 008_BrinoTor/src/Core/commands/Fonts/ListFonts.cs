@@ -34,9 +34,9 @@ namespace BrinoTor.Core.Commands.Fonts
 
         public IEnumerable<Font> Result()
         {
-            Font model = new Font();
             foreach (int RowsAffected in this.results())
             {
+                Font model = new Font();
                 model.From(this);
                 yield return model;
             }

@@ -59,9 +59,9 @@ namespace BrinoTor.Core.Commands.Stories
 
         public IEnumerable<Story> Result()
         {
-            Story model = new Story();
             foreach (int RowsAffected in this.results())
             {
+                Story model = new Story();
                 model.From(this);
                 yield return model;
             }

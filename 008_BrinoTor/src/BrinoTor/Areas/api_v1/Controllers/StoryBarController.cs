@@ -137,7 +137,7 @@ namespace BrinoTor.Areas.api_v1.Controllers
             {
                 var pgr = new PagedModels<BrinoTor.Core.Models.Story>(page, perpage);
 
-                if (published)
+                if (published || !((System.Security.Claims.ClaimsPrincipal)User).HasClaim("role", "storyboardeditor"))
                 {
                     return APIResponse<BrinoTor.Core.Models.Story>(Service.ListAllPublishedStoriesForStoryBar<PagedModels<BrinoTor.Core.Models.Story>>(id, pgr));
                 }

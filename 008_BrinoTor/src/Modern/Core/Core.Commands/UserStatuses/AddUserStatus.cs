@@ -38,7 +38,7 @@ namespace BrinoTor.Core.Commands.UserStatuses
             return new SqlParameter[] {
                 iconid,
                 new SqlParameter("@UserID", UserID),
-                new SqlParameter("@Comments", Comments),
+                new SqlParameter("@Comments", (object)Comments ?? System.DBNull.Value),
                 start,
                 end
             };

@@ -43,7 +43,7 @@ namespace BrinoTor.Core.Commands.UserStatuses
                 new SqlParameter("@ID", ID), 
                 iconid,
                 new SqlParameter("@UserID", UserID),
-                new SqlParameter("@Comments", Comments),
+                new SqlParameter("@Comments", (object)Comments ?? System.DBNull.Value),
                 start,
                 end
             };

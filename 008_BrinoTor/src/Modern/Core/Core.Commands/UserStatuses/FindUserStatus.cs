@@ -50,7 +50,7 @@ namespace BrinoTor.Core.Commands.UserStatuses
             foreach (var row in results())
             {
                 model.From(this);
-                if(!model.End.HasValue)
+                if(!model.End.HasValue || model.End.Value > DateTime.Now)
                 {
                     return model;
                 }

@@ -47,6 +47,12 @@ namespace BrinoTor.Tests
             Assert.Equal(notTheUser, otherId.Body());
             var otherModel = app.Send("POST", "user/3/bookmark", Api.Token("anon", 3), Api.Form("UserID=2&LinkDesc=x&Link=y&LinkTarget=_blank"));
             Assert.Equal(notTheUser, otherModel.Body());
+
+            // another user's status id under the user's own id: refused, and that status stays current
+            var owner = Api.Token("anon", 4);
+            var status = (int)app.Send("POST", "user/4/status", owner, Api.Form($"UserID=4&IconID=1&Comments=Away&Start={DateTime.Now.AddMinutes(-5):s}")).Json()["id"];
+            Assert.Equal(HttpStatusCode.Unauthorized, app.Send("DELETE", $"user/3/status/{status}", Api.Token("anon", 3)).StatusCode);
+            Assert.Equal(status, (int)app.Send("GET", "user/4/status", owner).Json()["id"]);
         }
 
         [Fact]

@@ -48,6 +48,10 @@ namespace BrinoTor.Core.Services
             var payload = JsonConvert.DeserializeAnonymousType(tokenPayload, anon);
 
             var client = payload.client;
+            if (payload.expire == null)
+            {
+                throw new System.Exception("The token is missing the expiration.");
+            }
             var expire = DateTimeOffset.Parse(payload.expire).UtcDateTime;
 
             if (expire <= DateTime.UtcNow)

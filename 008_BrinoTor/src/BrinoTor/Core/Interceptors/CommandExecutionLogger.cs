@@ -33,7 +33,7 @@ namespace BrinoTor.Core.Interceptors
             var query = command.getQuery();
             query = System.Text.RegularExpressions.Regex.Replace(query, @"\r\n", " ");
             query = query.Replace("\t", " ");
-            while (query.IndexOf("  ") > 0)
+            while (query.IndexOf("  ") >= 0)
             {
                 query = query.Replace("  ", " ");
             }

@@ -67,7 +67,7 @@ namespace BrinoTor.Core.Services
             RemoveUserStatus cmd = new RemoveUserStatus(Repository, ID);
             if (!cmd.execute())
                 throw new Exception(string.Format("Unable to remove UserStatus with ID {0}!.", ID));
-            return cmd.execute();
+            return cmd.isSuccess();
         }
 
     }

@@ -55,6 +55,13 @@ namespace BrinoTor.Areas.api_v1.Controllers
 
         public ActionResult RemoveUserStatus(int id, int sid)
         {
+            // UserAuthorize checks the user id only: the status must be that user's
+            var status = Service.FindUserStatus(id);
+            if (status == null || status.ID != sid)
+            {
+                return APIResponse(new AuthorizationError { Message = "Unauthorized. Request status id does not belong to the user." });
+            }
+
             return APIResponse(Service.RemoveUserStatus(sid));
         }
 

@@ -47,9 +47,9 @@ namespace BrinoTor.Core.Commands.UserLinks
 
             return new SqlParameter[] {
                 uid,
-                new SqlParameter("@LinkDesc", LinkDesc),
-                new SqlParameter("@Link", Link),
-                new SqlParameter("@LinkTarget", LinkTarget),
+                new SqlParameter("@LinkDesc", (object)LinkDesc ?? System.DBNull.Value),
+                new SqlParameter("@Link", (object)Link ?? System.DBNull.Value),
+                new SqlParameter("@LinkTarget", (object)LinkTarget ?? System.DBNull.Value),
                 linktypeid,
                 linksubtypeId,
                 menuid,

@@ -30,8 +30,7 @@ namespace InstallMivoTorModule
                 if (host.IndexOf(':') > 0)
                 {
                     System.Console.WriteLine("Host contains port. Trimming port from Host.");
-                    var parts = host.Split(':');
-                    host = parts[0];
+                    host = host.Split(':')[0];
 
                 }
 

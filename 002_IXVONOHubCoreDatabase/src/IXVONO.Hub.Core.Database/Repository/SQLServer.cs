@@ -17,23 +17,23 @@ namespace IXVONO.Hub.Core.Database.Repository
 
 		protected IDatabaseCommand execute(TransactionScope scope, IDatabaseCommand adapter)
 		{
-			using (SqlCommand Command = new SqlCommand(adapter.getQuery(), scope.sqlConnection(), scope.sqlTransaction()))
+			using (SqlCommand command = new SqlCommand(adapter.getQuery(), scope.sqlConnection(), scope.sqlTransaction()))
 			{
-				addParameters(Command, adapter);
+				addParameters(command, adapter);
 
 				if (adapter is INonQuery)
 				{
-					executeNonQuery(Command, adapter as INonQuery);
+					executeNonQuery(command, adapter as INonQuery);
 				}
 
 				if (adapter is IDataTable)
 				{
-					executeDataTable(Command, adapter as IDataTable);
+					executeDataTable(command, adapter as IDataTable);
 				}
 
 				if (adapter is IScalar)
 				{
-					executeScalar(Command, adapter as IScalar);
+					executeScalar(command, adapter as IScalar);
 				}
 			}
 
@@ -75,9 +75,9 @@ namespace IXVONO.Hub.Core.Database.Repository
 
 		protected void executeDataTable(SqlCommand command, IDataTable adapter)
 		{
-			SqlDataAdapter adpt = new SqlDataAdapter(command);
+			SqlDataAdapter dataAdapter = new SqlDataAdapter(command);
 			DataTable dataTable = new DataTable();
-			adpt.Fill(dataTable);
+			dataAdapter.Fill(dataTable);
 			adapter.setData(dataTable);
 		}
 

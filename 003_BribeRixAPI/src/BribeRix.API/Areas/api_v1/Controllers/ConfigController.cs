@@ -1,6 +1,5 @@
 using BrinoTor.Core.Controllers;
 using BrinoTor.Filters;
-using BrinoTor.Core.Models;
 using BrinoTor.Areas.api_v1.Models;
 using IConfigService = BrinoTor.Core.IProductService;
 using System.Web.Mvc;
@@ -28,7 +27,7 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         {
             if (ModelState.IsValid)
             {
-                return APIResponse((object)Service.ChangeLogLevel((AppSetting)model));
+                return APIResponse(Service.ChangeLogLevel(model));
             }
 
             return APIResponse(ModelStateException());

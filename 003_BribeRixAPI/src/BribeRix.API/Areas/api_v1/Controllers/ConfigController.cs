@@ -34,9 +34,7 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         }
         public ActionResult FindLogLocation()
         {
-            object r = Service.FindLogLocation();
-
-            return APIResponse(r);
+            return APIResponse(Service.FindLogLocation());
         }
     }
 }

@@ -40,22 +40,19 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Index all search entities</summary>
         public async Task<ActionResult> IndexAll()
         {
-            var Result = await Service.BulkIndexAll();
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexAll());
         }
 
         /// <summary>Index all Entities by Site</summary>
         public async Task<ActionResult> IndexAllBySite(int id)
         {
-            var Result = await Service.BulkIndexAllBySite(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexAllBySite(id));
         }
 
         /// <summary>Delete all Entities by Site</summary>
         public async Task<ActionResult> DeleteAllBySite(int id)
         {
-            var Result = await Service.BulkDeleteAllBySite(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteAllBySite(id));
         }
 
         #endregion
@@ -65,43 +62,37 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete all AppBuilder Items from the store</summary>
         public async Task<ActionResult> DeleteAllAppBuilder(int appid)
         {
-            var Result = await Service.BulkDeleteAppBuilder(appid);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteAppBuilder(appid));
         }
 
         /// <summary>Delete archived AppBuilder Items from the store</summary>
         public async Task<ActionResult> DeleteArchivedAppBuilder(int appid)
         {
-            var Result = await Service.BulkDeleteArchivedAppBuilder(appid);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteArchivedAppBuilder(appid));
         }
 
         /// <summary>Delete AppBuilder Item</summary>
         public async Task<ActionResult> DeleteAppBuilderItem(int appid, int id)
         {
-            var Result = await Service.DeleteAppBuilderItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteAppBuilderItem(appid, id));
         }
 
         /// <summary>Index AppBuilder Item</summary>
         public async Task<ActionResult> IndexAppBuilderItem(int appid, int id)
         {
-            var Result = await Service.IndexAppBuilderItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexAppBuilderItem(appid, id));
         }
 
         /// <summary>Index all AppBuilder Items from the store</summary>
         public async Task<ActionResult> IndexAllAppBuilder(int appid)
         {
-            var Result = await Service.BulkIndexAppBuilder(appid);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexAppBuilder(appid));
         }
 
         /// <summary>Index archived AppBuilder Items from the store</summary>
         public async Task<ActionResult> IndexArchivedAppBuilder(int appid)
         {
-            var Result = await Service.BulkIndexArchivedAppBuilder(appid);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexArchivedAppBuilder(appid));
         }
 
         #endregion
@@ -111,15 +102,13 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete Application</summary>
         public async Task<ActionResult> DeleteApplication(int id)
         {
-            var Result = await Service.DeleteApplication(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteApplication(id));
         }
 
         /// <summary>Index Application</summary>
         public async Task<ActionResult> IndexApplication(int id)
         {
-            var Result = await Service.IndexApplication(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexApplication(id));
         }
 
         #endregion
@@ -129,22 +118,19 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete BlogPost</summary>
         public async Task<ActionResult> DeleteBlogPost(int appid, int id)
         {
-            var Result = await Service.DeleteBlogPost(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteBlogPost(appid, id));
         }
 
         /// <summary>Delete all BlogPosts of a blog from the store</summary>
         public async Task<ActionResult> DeleteBlogPosts(int appid, int id)
         {
-            var Result = await Service.BulkDeleteByBlog(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteByBlog(appid, id));
         }
 
         /// <summary>Index BlogPost</summary>
         public async Task<ActionResult> IndexBlogPost(int appid, int id)
         {
-            var Result = await Service.IndexBlogPost(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexBlogPost(appid, id));
         }
 
         #endregion
@@ -154,28 +140,24 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete CompanyStore Item</summary>
         public async Task<ActionResult> DeleteCompanyStoreItem(int appid, int id)
         {
-            var Result = await Service.DeleteCompanyStoreItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteCompanyStoreItem(appid, id));
         }
         /// <summary>Index CompanyStore</summary>
         public async Task<ActionResult> IndexCompanyStoreItem(int appid, int id)
         {
-            var Result = await Service.IndexCompanyStoreItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexCompanyStoreItem(appid, id));
         }
 
         /// <summary>Delete All CompanyStore</summary>
         public async Task<ActionResult> DeleteAllCompanyStore(int id)
         {
-            var Result = await Service.BulkDeleteCompanyStore(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteCompanyStore(id));
         }
 
         /// <summary>Index All CompanyStore</summary>
         public async Task<ActionResult> IndexAllCompanyStore(int id)
         {
-            var Result = await Service.BulkIndexCompanyStore(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexCompanyStore(id));
         }
 
         #endregion
@@ -185,29 +167,25 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete Employee</summary>
         public async Task<ActionResult> DeleteEmployee(int id)
         {
-            var Result = await Service.DeleteEmployee(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteEmployee(id));
         }
 
         /// <summary>Index Employee</summary>
         public async Task<ActionResult> IndexEmployee(int id)
         {
-            var Result = await Service.IndexEmployee(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexEmployee(id));
         }
 
         /// <summary>Index Employees By Department</summary>
         public async Task<ActionResult> IndexEmployeesByDepartment(int id)
         {
-            var Result = await Service.BulkIndexEmployeesByDepartment(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexEmployeesByDepartment(id));
         }
 
         /// <summary>Index Employees By Division</summary>
         public async Task<ActionResult> IndexEmployeesByDivision(int id)
         {
-            var Result = await Service.BulkIndexEmployeesByDivision(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexEmployeesByDivision(id));
         }
 
         #endregion
@@ -217,29 +195,25 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete EventItem</summary>
         public async Task<ActionResult> DeleteEventItem(int appid, int id)
         {
-            var Result = await Service.DeleteEventItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteEventItem(appid, id));
         }
 
         /// <summary>Index EventItem</summary>
         public async Task<ActionResult> IndexEventItem(int appid, int id)
         {
-            var Result = await Service.IndexEventItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexEventItem(appid, id));
         }
 
         /// <summary>Delete All Event</summary>
         public async Task<ActionResult> DeleteAllEvent(int id)
         {
-            var Result = await Service.BulkDeleteEvent(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteEvent(id));
         }
 
         /// <summary>Index All Event</summary>
         public async Task<ActionResult> IndexAllEvent(int id)
         {
-            var Result = await Service.BulkIndexEvent(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexEvent(id));
         }
 
         #endregion
@@ -249,15 +223,13 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete Form</summary>
         public async Task<ActionResult> DeleteForm(int id)
         {
-            var Result = await Service.DeleteForm(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteForm(id));
         }
 
         /// <summary>Index Form</summary>
         public async Task<ActionResult> IndexForm(int id)
         {
-            var Result = await Service.IndexForm(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexForm(id));
         }
 
         #endregion
@@ -267,29 +239,25 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete ForumItem</summary>
         public async Task<ActionResult> DeleteForumItem(int appid, int id)
         {
-            var Result = await Service.DeleteForumItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteForumItem(appid, id));
         }
 
         /// <summary>Index ForumItem</summary>
         public async Task<ActionResult> IndexForumItem(int appid, int id)
         {
-            var Result = await Service.IndexForumItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexForumItem(appid, id));
         }
 
         /// <summary>Delete All Forum</summary>
         public async Task<ActionResult> DeleteAllForum(int id)
         {
-            var Result = await Service.BulkDeleteForum(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteForum(id));
         }
 
         /// <summary>Index All Forum</summary>
         public async Task<ActionResult> IndexAllForum(int id)
         {
-            var Result = await Service.BulkIndexForum(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexForum(id));
         }
 
         #endregion
@@ -299,29 +267,25 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete GraphicApp Item</summary>
         public async Task<ActionResult> DeleteGraphicAppItem(int appid, int id)
         {
-            var Result = await Service.DeleteGraphicAppItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteGraphicAppItem(appid, id));
         }
 
         /// <summary>Index GraphicApp Item</summary>
         public async Task<ActionResult> IndexGraphicAppItem(int appid, int id)
         {
-            var Result = await Service.IndexGraphicAppItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexGraphicAppItem(appid, id));
         }
 
         /// <summary>Delete All GraphicApp</summary>
         public async Task<ActionResult> DeleteAllGraphicApp(int id)
         {
-            var Result = await Service.BulkDeleteGraphicApp(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteGraphicApp(id));
         }
 
         /// <summary>Index All GraphicApp</summary>
         public async Task<ActionResult> IndexAllGraphicApp(int id)
         {
-            var Result = await Service.BulkIndexGraphicApp(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexGraphicApp(id));
         }
 
         #endregion
@@ -331,29 +295,25 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete Job</summary>
         public async Task<ActionResult> DeleteJob(int id)
         {
-            var Result = await Service.DeleteJob(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteJob(id));
         }
 
         /// <summary>Index Job</summary>
         public async Task<ActionResult> IndexJob(int id)
         {
-            var Result = await Service.IndexJob(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexJob(id));
         }
 
         /// <summary>Delete All Job</summary>
         public async Task<ActionResult> DeleteAllJob()
         {
-            var Result = await Service.BulkDeleteJob();
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteJob());
         }
 
         /// <summary>Index All Job</summary>
         public async Task<ActionResult> IndexAllJob()
         {
-            var Result = await Service.BulkIndexJob();
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexJob());
         }
 
         #endregion
@@ -362,29 +322,25 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete LibraryItem</summary>
         public async Task<ActionResult> DeleteLibraryItem(int appid, int id)
         {
-            var Result = await Service.DeleteLibraryItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteLibraryItem(appid, id));
         }
 
         /// <summary>Index LibraryItem</summary>
         public async Task<ActionResult> IndexLibraryItem(int appid, int id)
         {
-            var Result = await Service.IndexLibraryItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexLibraryItem(appid, id));
         }
 
         /// <summary>Delete All Library</summary>
         public async Task<ActionResult> DeleteAllLibrary(int id)
         {
-            var Result = await Service.BulkDeleteLibrary(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteLibrary(id));
         }
 
         /// <summary>Index All Library</summary>
         public async Task<ActionResult> IndexAllLibrary(int id)
         {
-            var Result = await Service.BulkIndexLibrary(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexLibrary(id));
         }
 
         #endregion
@@ -394,29 +350,25 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete Marketplace Item</summary>
         public async Task<ActionResult> DeleteMarketplaceItem(int id)
         {
-            var Result = await Service.DeleteMarketplaceItem(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteMarketplaceItem(id));
         }
 
         /// <summary>Index Marketplace Item</summary>
         public async Task<ActionResult> IndexMarketplaceItem(int id)
         {
-            var Result = await Service.IndexMarketplaceItem(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexMarketplaceItem(id));
         }
 
         /// <summary>Delete All Marketplace</summary>
         public async Task<ActionResult> DeleteAllMarketplace()
         {
-            var Result = await Service.BulkDeleteMarketplace();
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteMarketplace());
         }
 
         /// <summary>Index All Marketplace</summary>
         public async Task<ActionResult> IndexAllMarketplace()
         {
-            var Result = await Service.BulkIndexMarketplace();
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexMarketplace());
         }
 
         #endregion
@@ -426,15 +378,13 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete Page</summary>
         public async Task<ActionResult> DeletePage(int id)
         {
-            var Result = await Service.DeletePage(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeletePage(id));
         }
 
         /// <summary>Index Page</summary>
         public async Task<ActionResult> IndexPage(int id)
         {
-            var Result = await Service.IndexPage(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexPage(id));
         }
 
         #endregion
@@ -444,15 +394,13 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete Site</summary>
         public async Task<ActionResult> DeleteSite(int id)
         {
-            var Result = await Service.DeleteSite(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteSite(id));
         }
 
         /// <summary>Index Site</summary>
         public async Task<ActionResult> IndexSite(int id)
         {
-            var Result = await Service.IndexSite(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexSite(id));
         }
 
         #endregion
@@ -462,28 +410,24 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete SupportDeskTicket Item</summary>
         public async Task<ActionResult> DeleteSupportDeskTicket(int appid, int id)
         {
-            var Result = await Service.DeleteSupportDeskTicket(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteSupportDeskTicket(appid, id));
         }
         /// <summary>Index SupportDeskTicket Item</summary>
         public async Task<ActionResult> IndexSupportDeskTicket(int appid, int id)
         {
-            var Result = await Service.IndexSupportDeskTicket(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexSupportDeskTicket(appid, id));
         }
 
         /// <summary>Delete All SupportDesk</summary>
         public async Task<ActionResult> DeleteAllSupportDesk(int id)
         {
-            var Result = await Service.BulkDeleteSupportDesk(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteSupportDesk(id));
         }
 
         /// <summary>Index All SupportDesk</summary>
         public async Task<ActionResult> IndexAllSupportDesk(int id)
         {
-            var Result = await Service.BulkIndexSupportDesk(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexSupportDesk(id));
         }
 
         #endregion
@@ -493,29 +437,25 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         /// <summary>Delete TrainingCalendarItem</summary>
         public async Task<ActionResult> DeleteTrainingCalendarItem(int appid, int id)
         {
-            var Result = await Service.DeleteTrainingCalendarItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.DeleteTrainingCalendarItem(appid, id));
         }
 
         /// <summary>Index TrainingCalendarItem</summary>
         public async Task<ActionResult> IndexTrainingCalendarItem(int appid, int id)
         {
-            var Result = await Service.IndexTrainingCalendarItem(appid, id);
-            return APIResponse(Result);
+            return APIResponse(await Service.IndexTrainingCalendarItem(appid, id));
         }
 
         /// <summary>Delete All TrainingCalendar</summary>
         public async Task<ActionResult> DeleteAllTrainingCalendar(int id)
         {
-            var Result = await Service.BulkDeleteTrainingCalendar(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkDeleteTrainingCalendar(id));
         }
 
         /// <summary>Index All TrainingCalendar</summary>
         public async Task<ActionResult> IndexAllTrainingCalendar(int id)
         {
-            var Result = await Service.BulkIndexTrainingCalendar(id);
-            return APIResponse(Result);
+            return APIResponse(await Service.BulkIndexTrainingCalendar(id));
         }
 
         #endregion

@@ -29,8 +29,7 @@ namespace BribeRix.API.Areas.api_v1.Controllers
         // GET: api_v1/Search
         public ActionResult ClusterHealth()
         {
-            var result = Service.ClusterHealth();
-            return APIResponse(result);
+            return APIResponse(Service.ClusterHealth());
         }
 
         // GET: api_v1/Search

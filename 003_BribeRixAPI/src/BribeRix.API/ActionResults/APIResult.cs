@@ -62,8 +62,7 @@ namespace BribeRix.API.ActionResults
             }
             settings.DateTimeZoneHandling = DateTimeZoneHandling.Utc;
             settings.ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver();
-            string output = JsonConvert.SerializeObject(Data, settings);
-            response.Write(output);
+            response.Write(JsonConvert.SerializeObject(Data, settings));
         }
 
         // Overrides the standard controller result execution function

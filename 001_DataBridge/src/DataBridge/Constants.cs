@@ -1,4 +1,3 @@
-using MivoTorDataBridge;
 using System.Net;
 using System.Net.Http;
 

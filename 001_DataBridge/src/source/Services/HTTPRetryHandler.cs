@@ -4,7 +4,7 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace MivoTorDataBridge
+namespace MivoTor.DataBridge
 {
     public class HTTPRetryHandler : DelegatingHandler
     {

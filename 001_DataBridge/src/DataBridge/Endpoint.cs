@@ -116,7 +116,7 @@ namespace MivoTor.DataBridge
             return new Uri($"{Config.IC.APIPath}/{ICResources.ItemEvent}", UriKind.Relative);
         }
 
-        public Uri BribeRixEvent()
+        public Uri ICSearchEvent()
         {
             return new Uri($"{Config.IC.APIPath}/{ICResources.SearchEvent}", UriKind.Relative);
         }

@@ -379,7 +379,7 @@ namespace MivoTor.AutomatedTask
         public async Task<DateTime> ProcessSearchEvents()
         {
             Logger.Information("Begin ProcessSearchEvents");
-            Uri icEndpoint = APIEndpoint.BribeRixEvent();
+            Uri icEndpoint = APIEndpoint.ICSearchEvent();
             Uri statsEndpoint = APIEndpoint.StatsSearchEvent();
 
             DateTime lastEventDate = DateTime.Now.AddYears(-15);
@@ -463,7 +463,7 @@ namespace MivoTor.AutomatedTask
                         // We got to the last page. Adjust time range and reset URL.
                         lastEventDate = endDate;
                         endDate = lastEventDate.AddDays(30);
-                        icEndpoint = APIEndpoint.BribeRixEvent();
+                        icEndpoint = APIEndpoint.ICSearchEvent();
                     }
                 }
                 else

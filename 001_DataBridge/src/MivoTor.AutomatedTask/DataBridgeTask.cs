@@ -125,12 +125,12 @@ namespace MivoTor.AutomatedTask
 
         public async Task<DateTime> LastSessionDate()
         {
-            var lastSessionDate = await FetchLastSession();
+            var lastSession = await FetchLastSession();
            
             DateTime sessionDateTime;
 
-            if (lastSessionDate.EndDate.HasValue)
-                sessionDateTime = lastSessionDate.EndDate.Value.ToLocalTime();
+            if (lastSession.EndDate.HasValue)
+                sessionDateTime = lastSession.EndDate.Value.ToLocalTime();
             else
                 sessionDateTime = DateTime.Now.AddYears(-3);
          
@@ -252,7 +252,7 @@ namespace MivoTor.AutomatedTask
                                   await AddContent(block.ResourceID, block.ID, updates);
                               },
                               // Add New Resources for next batch of data.
-                              async (siteId, id) => { await AddPeople(id); }
+                              async (parentId, id) => { await AddPeople(id); }
                           );
                         break;
 
@@ -265,7 +265,7 @@ namespace MivoTor.AutomatedTask
                                   await AddContent(block.ResourceID, block.ID, updates);
                               },
                               // Add New Resources for next batch of data.
-                              async (siteId, id) => { await AddDepartments(id); }
+                              async (parentId, id) => { await AddDepartments(id); }
                           );
                         break;
                 }
@@ -488,9 +488,9 @@ namespace MivoTor.AutomatedTask
             DateTime lastEventDate = DateTime.Now.AddYears(-15);
             DateTime endDate = DateTime.Now.AddDays(1);
             
-            var lastSearchEvent = await FetchLastPageEvent();
-            if (lastSearchEvent.EventDate.HasValue)
-                lastEventDate = lastSearchEvent.EventDate.Value;
+            var lastPageEvent = await FetchLastPageEvent();
+            if (lastPageEvent.EventDate.HasValue)
+                lastEventDate = lastPageEvent.EventDate.Value;
 
             DateTime returnDate = lastEventDate;
 
@@ -1684,11 +1684,11 @@ namespace MivoTor.AutomatedTask
                         // Get Data
                         var responseString = await response.Content.ReadAsStringAsync();
                         // Deserialize.
-                        Session[] itemEvents = JArray.Parse(responseString).ToObject<Session[]>();
+                        Session[] sessions = JArray.Parse(responseString).ToObject<Session[]>();
 
-                        if (itemEvents.Length != 0)
+                        if (sessions.Length != 0)
                         {
-                            session = itemEvents.Last();
+                            session = sessions.Last();
                         }
 
                     }

@@ -33,8 +33,7 @@ namespace MivoTor.AutomatedTask
         }
         public void Configure()
         {
-            DataBridgeConfig _config = JsonConvert.DeserializeObject<DataBridgeConfig>(Config);
-            Configure(_config);
+            Configure(JsonConvert.DeserializeObject<DataBridgeConfig>(Config));
         }
 
         public void Configure(DataBridgeConfig config)
@@ -115,8 +114,8 @@ namespace MivoTor.AutomatedTask
 
             await ProcessContent();
 
-            var itemEventDateTime = await ProcessItemEvents();
-            var pageEventDateTime = await ProcessPageEvents();
+            await ProcessItemEvents();
+            await ProcessPageEvents();
             await ProcessSearchEvents();
 
             var sessionDateTime = await LastSessionDate();

@@ -39,7 +39,7 @@ namespace BrinoTor.Core.Commands.APIKeys
         public APIKey Result()
         {
             APIKey Key = new APIKey();
-            foreach (int RowsAffected in this.results())
+            foreach (int index in this.results())
             {
                 Key.From(this);
                 break;

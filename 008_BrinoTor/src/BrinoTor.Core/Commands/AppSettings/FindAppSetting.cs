@@ -35,7 +35,7 @@ namespace BrinoTor.Core.Commands.AppSettings
         public AppSetting Result()
         {
             AppSetting Setting = new AppSetting();
-            foreach (int RowsAffected in this.results())
+            foreach (int index in this.results())
             {
                 Setting.From(this);
                 return Setting;

@@ -32,7 +32,7 @@ namespace BrinoTor.Core.Commands.AppSettings
 
         public IEnumerable<AppSetting> Result()
         {
-            foreach (int RowsAffected in this.results())
+            foreach (int index in this.results())
             {
                 AppSetting model = new AppSetting();
                 model.From(this);

@@ -33,7 +33,7 @@ namespace BrinoTor.Core.Commands.Fonts
         public Font Result()
         {
             Font Font = new Font();
-            foreach (int RowsAffected in base.results())
+            foreach (int index in base.results())
             {
                 Font.From(this);
                 break;

@@ -34,7 +34,7 @@ namespace BrinoTor.Core.Commands.Fonts
 
         public IEnumerable<Font> Result()
         {
-            foreach (int RowsAffected in this.results())
+            foreach (int index in this.results())
             {
                 Font model = new Font();
                 model.From(this);

@@ -68,7 +68,7 @@ namespace BrinoTor.Core.Commands.People {
         public Person Result() {
             Person p = new Person();
 
-            foreach(int r in results()) {
+            foreach(int index in results()) {
                 p.From(this);
 
                 return p;

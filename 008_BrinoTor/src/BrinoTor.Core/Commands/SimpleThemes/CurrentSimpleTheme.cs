@@ -77,7 +77,7 @@ namespace BrinoTor.Core.Commands.SimpleThemes
             var model = new SimpleTheme();
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
 
                 model.From(this);

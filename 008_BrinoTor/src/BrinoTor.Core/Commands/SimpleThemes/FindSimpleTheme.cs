@@ -67,7 +67,7 @@ namespace BrinoTor.Core.Commands.SimpleThemes
         public SimpleTheme Result()
         {
             SimpleTheme Theme = new SimpleTheme();
-            foreach (int RowsAffected in results())
+            foreach (int index in results())
             {
                 Theme.From(this);
                 return Theme;

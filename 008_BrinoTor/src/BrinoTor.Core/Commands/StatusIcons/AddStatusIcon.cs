@@ -49,7 +49,7 @@ namespace BrinoTor.Core.Commands.StatusIcons
             var model = new StatusIcon();
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
 
                 model.From(this);

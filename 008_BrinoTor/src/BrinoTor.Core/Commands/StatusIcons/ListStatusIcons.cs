@@ -37,7 +37,7 @@ namespace BrinoTor.Core.Commands.StatusIcons
 
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
                 var model = new StatusIcon();
 

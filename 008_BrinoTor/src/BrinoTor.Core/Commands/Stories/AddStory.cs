@@ -76,7 +76,7 @@ namespace BrinoTor.Core.Commands.Stories
         public Story Result()
         {
             Story Story = new Story();
-            foreach (int RowsAffected in this.results())
+            foreach (int index in this.results())
             {
                 Story.From(this);
                 break;

@@ -59,7 +59,7 @@ namespace BrinoTor.Core.Commands.Stories
 
         public IEnumerable<Story> Result()
         {
-            foreach (int RowsAffected in this.results())
+            foreach (int index in this.results())
             {
                 Story model = new Story();
                 model.From(this);

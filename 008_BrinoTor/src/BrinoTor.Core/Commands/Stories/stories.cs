@@ -210,7 +210,7 @@ namespace BrinoTor.Core.Commands.Stories {
         public Story Result() {
             Story S = new Story();
 
-            foreach (int r in results()) {
+            foreach (int index in results()) {
                 S.From(this);
 
                 break;
@@ -275,7 +275,7 @@ namespace BrinoTor.Core.Commands.Stories {
         public Story Result() {
             Story S = new Story();
 
-            foreach (int r in results()) {
+            foreach (int index in results()) {
                 S.From(this);
 
                 return S;
@@ -371,7 +371,7 @@ namespace BrinoTor.Core.Commands.Stories {
         /// of the command, if any.
         /// </returns>
         public IEnumerable<Story> Result() {
-            foreach (int r in results()) {
+            foreach (int index in results()) {
                 Story model = new Story();
                 model.From(this);
                 yield return model;

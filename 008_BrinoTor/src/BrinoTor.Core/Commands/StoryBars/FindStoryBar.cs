@@ -39,7 +39,7 @@ namespace BrinoTor.Core.Commands.StoryBars
             var model = new StoryBar();
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
 
                 model.From(this);

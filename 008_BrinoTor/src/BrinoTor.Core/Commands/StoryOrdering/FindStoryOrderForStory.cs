@@ -37,7 +37,7 @@ namespace BrinoTor.Core.Commands.StoryOrdering
         public StoryOrder Result()
         {
             StoryOrder order = new StoryOrder();
-            foreach (int RowsAffected in this.results())
+            foreach (int index in this.results())
             {
                 order.From(this);
                 return order;

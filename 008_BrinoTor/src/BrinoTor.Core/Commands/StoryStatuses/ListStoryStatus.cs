@@ -33,7 +33,7 @@ namespace BrinoTor.Core.Commands.StoryStatuses
 
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
                 var model = new StoryStatus();
 

@@ -1166,7 +1166,7 @@ namespace BrinoTor.Core.Commands.Themes
         public Theme Result()
         {
             Theme _Theme = new Theme();
-            foreach (int saveIdx in base.results())
+            foreach (int index in base.results())
             {
                 _Theme.From(this);
                 break;

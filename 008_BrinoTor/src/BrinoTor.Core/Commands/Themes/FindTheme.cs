@@ -40,7 +40,7 @@ namespace BrinoTor.Core.Commands.Themes
             var model = new Theme();
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
 
                 model.From(this);

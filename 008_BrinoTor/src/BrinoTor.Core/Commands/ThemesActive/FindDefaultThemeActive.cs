@@ -37,7 +37,7 @@ namespace BrinoTor.Core.Commands.ThemesActive
             var model = new ThemeActive();
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
 
                 model.From(this);

@@ -38,7 +38,7 @@ namespace BrinoTor.Core.Commands.ThemesActive
 
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
                 var model = new ThemeActive();
 

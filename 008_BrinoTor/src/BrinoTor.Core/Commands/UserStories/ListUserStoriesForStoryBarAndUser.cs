@@ -61,7 +61,7 @@ namespace BrinoTor.Core.Commands.UserStories
         public IEnumerable<UserStory> Result()
         {
             
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
                 var model = new UserStory();
                 model.From(this);

@@ -45,7 +45,7 @@ namespace BrinoTor.Core.Commands.UserStoryViews
             var model = new UserStoryView();
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
 
                 model.From(this);

@@ -49,7 +49,7 @@ namespace BrinoTor.Core.Commands.UserStoryViews
             var model = new UserStoryView();
 
 
-            foreach (int ID in this.results())
+            foreach (int index in this.results())
             {
 
                 model.From(this);

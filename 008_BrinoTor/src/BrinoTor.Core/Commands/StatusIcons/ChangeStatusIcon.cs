@@ -25,7 +25,7 @@ namespace BrinoTor.Core.Commands.StatusIcons
 
         public override SqlParameter[] getParamters()
         {
-            SqlParameter __IconOrderNum = IconOrderNum.HasValue ? new SqlParameter("@IconOrderNum", IconOrderNum.Value) : new SqlParameter("@IconOrderNum", System.DBNull.Value);
+            SqlParameter IconOrderNumParameter = IconOrderNum.HasValue ? new SqlParameter("@IconOrderNum", IconOrderNum.Value) : new SqlParameter("@IconOrderNum", System.DBNull.Value);
 
             return new[]
             {
@@ -33,7 +33,7 @@ namespace BrinoTor.Core.Commands.StatusIcons
                 new SqlParameter("@IconName", IconName),
                 new SqlParameter("@IconGraphic", IconGraphic),
                 new SqlParameter("@IconDisplay", IconDisplay),
-                __IconOrderNum
+                IconOrderNumParameter
             };
         }
 

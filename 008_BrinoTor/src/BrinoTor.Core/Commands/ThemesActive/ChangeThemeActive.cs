@@ -28,18 +28,18 @@ namespace BrinoTor.Core.Commands.ThemesActive
 
         public override SqlParameter[] getParamters()
         {
-            SqlParameter __UserID = UserID.HasValue ? new SqlParameter("@UserID", UserID.Value) : new SqlParameter("@UserID", System.DBNull.Value);
-            SqlParameter __DeptMenuID = DeptMenuID.HasValue ? new SqlParameter("@DeptMenuID", DeptMenuID.Value) : new SqlParameter("@DeptMenuID", System.DBNull.Value);
-            SqlParameter __MenuID = MenuID.HasValue ? new SqlParameter("@MenuID", MenuID.Value) : new SqlParameter("@MenuID", System.DBNull.Value);
+            SqlParameter UserIDParameter = UserID.HasValue ? new SqlParameter("@UserID", UserID.Value) : new SqlParameter("@UserID", System.DBNull.Value);
+            SqlParameter DeptMenuIDParameter = DeptMenuID.HasValue ? new SqlParameter("@DeptMenuID", DeptMenuID.Value) : new SqlParameter("@DeptMenuID", System.DBNull.Value);
+            SqlParameter MenuIDParameter = MenuID.HasValue ? new SqlParameter("@MenuID", MenuID.Value) : new SqlParameter("@MenuID", System.DBNull.Value);
 
             return new[]
             {
                 new SqlParameter("@ID", ID),
                 new SqlParameter("@ThemeID", ThemeID),
-                __UserID,
-                __DeptMenuID,
+                UserIDParameter,
+                DeptMenuIDParameter,
                 new SqlParameter("@DefaultTheme", DefaultTheme),
-                __MenuID
+                MenuIDParameter
             };
         }
 

@@ -109,36 +109,36 @@ namespace BrinoTor.Core.ActionResults
 
         protected void Paginate(HttpResponseBase response)
         {
-            var l = new List<string>();
+            var links = new List<string>();
 
             // first, previous, current, next, last;
 
             if (this.pagination.First != null){
-                l.Add(string.Format("<{0}>; rel=\"first\"", this.pagination.First));
+                links.Add(string.Format("<{0}>; rel=\"first\"", this.pagination.First));
             }
 
             if (this.pagination.Previous != null)
             {
-                l.Add(string.Format("<{0}>; rel=\"previous\"", this.pagination.Previous));
+                links.Add(string.Format("<{0}>; rel=\"previous\"", this.pagination.Previous));
             }
 
             if (this.pagination.Current != null)
             {
-                l.Add(string.Format("<{0}>; rel=\"current\"", this.pagination.Current));
+                links.Add(string.Format("<{0}>; rel=\"current\"", this.pagination.Current));
             }
 
             if (this.pagination.Next != null)
             {
-                l.Add(string.Format("<{0}>; rel=\"next\"", this.pagination.Next));
+                links.Add(string.Format("<{0}>; rel=\"next\"", this.pagination.Next));
             }
 
             if (this.pagination.Last != null)
             {
-                l.Add(string.Format("<{0}>; rel=\"last\"", this.pagination.Last));
+                links.Add(string.Format("<{0}>; rel=\"last\"", this.pagination.Last));
             }
 
-            if (l.Count > 0){
-                response.Headers.Add("Link", string.Join(",", l));
+            if (links.Count > 0){
+                response.Headers.Add("Link", string.Join(",", links));
             }
         }
     }

@@ -42,9 +42,9 @@ namespace BrinoTor.Core.Controllers
 
         public APIResult APIResponse<T>(IPaged<T> model)
         {
-            var a = APIResponse(model.Models);
+            var result = APIResponse(model.Models);
             // render pagination data
-            a.pagination = new PaginationLinks();
+            result.pagination = new PaginationLinks();
 
             var uri = new UriBuilder(Request.Url.AbsoluteUri);
             var q = uri.Query;
@@ -54,7 +54,7 @@ namespace BrinoTor.Core.Controllers
             qs.Set("page", model.Page.ToString());
             qs.Set("perPage", model.PerPage.ToString());
             uri.Query = qs.ToString();
-            a.pagination.Current = uri.ToString();
+            result.pagination.Current = uri.ToString();
 
             // next and last
             if (model.Total > (model.Page * model.PerPage))
@@ -63,13 +63,13 @@ namespace BrinoTor.Core.Controllers
                 qs.Set("page", (model.Page + 1).ToString());
                 qs.Set("perPage", model.PerPage.ToString());
                 uri.Query = qs.ToString();
-                a.pagination.Next = uri.ToString();
+                result.pagination.Next = uri.ToString();
 
                 qs = HttpUtility.ParseQueryString(q);
                 qs.Set("page", Math.Ceiling((double)model.Total / (double)model.PerPage).ToString());
                 qs.Set("perPage", model.PerPage.ToString());
                 uri.Query = qs.ToString();
-                a.pagination.Last = uri.ToString();
+                result.pagination.Last = uri.ToString();
             }
             // if we're past one, show now previous and first
             if (model.Page > 1)
@@ -78,24 +78,24 @@ namespace BrinoTor.Core.Controllers
                 qs.Set("page", (model.Page - 1).ToString());
                 qs.Set("perPage", model.PerPage.ToString());
                 uri.Query = qs.ToString();
-                a.pagination.Previous = uri.ToString();
+                result.pagination.Previous = uri.ToString();
 
                 qs = HttpUtility.ParseQueryString(q);
                 qs.Set("page", (1).ToString());
                 qs.Set("perPage", model.PerPage.ToString());
                 uri.Query = qs.ToString();
-                a.pagination.First = uri.ToString();
+                result.pagination.First = uri.ToString();
             }
 
-            return a;
+            return result;
         }
 
         public object ModelStateException()
         {
-            var l = (from v in ModelState.Values.SelectMany(v => v.Errors) select v.ErrorMessage).ToList(); // flatten the mixed data structure
-            var m = new ModelStateErrors<string>();
-            m.AddRange(l);
-            return m;
+            var messages = (from v in ModelState.Values.SelectMany(v => v.Errors) select v.ErrorMessage).ToList(); // flatten the mixed data structure
+            var errors = new ModelStateErrors<string>();
+            errors.AddRange(messages);
+            return errors;
         }
     }
 }

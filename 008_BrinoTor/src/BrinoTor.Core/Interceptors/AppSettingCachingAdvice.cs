@@ -30,9 +30,9 @@ namespace BrinoTor.Core.Interceptors
                     break;
                 case nameof(IAppSettingService.ChangeAppSetting):
                     var appSetting = (AppSetting)invocation.Arguments[0];
-                    var name2 = appSetting.Name;
+                    var changedName = appSetting.Name;
                     invocation.Proceed();
-                    AppSettingCache[name2] = (AppSetting)invocation.ReturnValue;
+                    AppSettingCache[changedName] = (AppSetting)invocation.ReturnValue;
                     break;
             }
         }

@@ -43,29 +43,29 @@ namespace BrinoTor.Core.Services
             if (IFile.Exists(xmlPath))
             {
                 xmlDocument.Load(xmlPath);
-                var versions = xmlDocument.SelectNodes("//rss/channel/item");
-                foreach (XmlNode v in versions)
+                var items = xmlDocument.SelectNodes("//rss/channel/item");
+                foreach (XmlNode item in items)
                 {
-                    var version = v.SelectSingleNode("version").InnerText;
-                    var type = v.SelectSingleNode("type").InnerText;
+                    var version = item.SelectSingleNode("version").InnerText;
+                    var type = item.SelectSingleNode("type").InnerText;
 
                     // This method only returns valid updates
                     if (IsValidUpdate(version, type))
                     {
-                        var pu = new ProductUpdate();
-                        pu.Title = v.SelectSingleNode("title").InnerText;
-                        pu.Link = v.SelectSingleNode("link").InnerText;
-                        pu.Description = v.SelectSingleNode("description").InnerText;
-                        pu.Type = type;
-                        pu.PubDate = v.SelectSingleNode("pubDate").InnerText;
-                        pu.Version = version;
-                        pu.DownloadFile = v.SelectSingleNode("downloadFile").InnerText;
-                        pu.MinCFVersion = v.SelectSingleNode("minCFVersion").InnerText;
-                        pu.MinRailoVersion = v.SelectSingleNode("minRailoVersion") != null ?
-                            v.SelectSingleNode("minRailoVersion").InnerText : "";
-                        pu.MinSQLVersion = v.SelectSingleNode("minSQLVersion").InnerText;
+                        var update = new ProductUpdate();
+                        update.Title = item.SelectSingleNode("title").InnerText;
+                        update.Link = item.SelectSingleNode("link").InnerText;
+                        update.Description = item.SelectSingleNode("description").InnerText;
+                        update.Type = type;
+                        update.PubDate = item.SelectSingleNode("pubDate").InnerText;
+                        update.Version = version;
+                        update.DownloadFile = item.SelectSingleNode("downloadFile").InnerText;
+                        update.MinCFVersion = item.SelectSingleNode("minCFVersion").InnerText;
+                        update.MinRailoVersion = item.SelectSingleNode("minRailoVersion") != null ?
+                            item.SelectSingleNode("minRailoVersion").InnerText : "";
+                        update.MinSQLVersion = item.SelectSingleNode("minSQLVersion").InnerText;
 
-                        yield return pu;
+                        yield return update;
                     }
                 }
             }

@@ -24,20 +24,20 @@ namespace BrinoTor.Core.Services
         {
             var anon = new { role = new string[] { "" }, id = 0, client = "" };
             var payload = JsonConvert.DeserializeAnonymousType(json, anon);
-            var i = new ClaimsIdentity("JWT");
+            var identity = new ClaimsIdentity("JWT");
 
             // Add Roles
-            foreach (var r in payload.role)
-                i.AddClaim(new Claim("role", r));
+            foreach (var role in payload.role)
+                identity.AddClaim(new Claim("role", role));
 
             // Add client
-            i.AddClaim(new Claim("client", payload.client));
+            identity.AddClaim(new Claim("client", payload.client));
 
             // Add User
-            i.AddClaim(new Claim("userid", payload.id.ToString()));
+            identity.AddClaim(new Claim("userid", payload.id.ToString()));
 
             // Generate Principle
-            return new ClaimsPrincipal(i);
+            return new ClaimsPrincipal(identity);
         }
 
         public string PayloadFromJWTToken(string token)

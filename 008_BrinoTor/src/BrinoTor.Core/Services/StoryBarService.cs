@@ -224,20 +224,20 @@ namespace BrinoTor.Core.Services
           )
         {
             //Find and delete the original Video
-            var s = FindStory(ID);
-            if (s == null) { throw new Exception($"Unable to find Story with ID {ID}!"); }
+            var story = FindStory(ID);
+            if (story == null) { throw new Exception($"Unable to find Story with ID {ID}!"); }
 
             if (FileUpload)
             {
                 //Delete the original video
                 if (StoryTypeID == 3)
                 {
-                    if (s.Video != null && s.Video != Video)
+                    if (story.Video != null && story.Video != Video)
                     {
                         var appsetting = AppSettingService.FindAppSetting("Drive");
                         string dir = appsetting.Value + @"\Graphics\Stories\Videos";
 
-                        System.IO.File.Delete(CombineWithinDirectory(dir, s.Video));
+                        System.IO.File.Delete(CombineWithinDirectory(dir, story.Video));
                     }
                 }
             }
@@ -425,9 +425,9 @@ namespace BrinoTor.Core.Services
         {
             bool success = true; //Innocent until proven guilty
             var stories = ListAllStoriesForStoryBar(StoryBarID);
-            foreach (var s in stories)
+            foreach (var story in stories)
             {
-                if (RemoveStory(s.ID)==false) { success = false; }
+                if (RemoveStory(story.ID)==false) { success = false; }
             }
 
             return success;
@@ -443,8 +443,8 @@ namespace BrinoTor.Core.Services
             )
         {
             //Find & remove both the image & video files
-            var s = FindStory(ID);
-            if (s == null) { throw new Exception($"Unable to remove Story with ID {ID}!"); }
+            var story = FindStory(ID);
+            if (story == null) { throw new Exception($"Unable to remove Story with ID {ID}!"); }
 
             //Get the current order and the last story order
             var storyOrdering = FindStoryOrderForStory(ID);
@@ -463,20 +463,20 @@ namespace BrinoTor.Core.Services
             RemoveAllViewsForStory(ID);
 
             //Delete graphical assests
-            if (s.Image != null)
+            if (story.Image != null)
             {
                 var appsetting = AppSettingService.FindAppSetting("Drive");
                 string dir = appsetting.Value + @"\Graphics\Stories";
 
-                System.IO.File.Delete(CombineWithinDirectory(dir, s.Image));
+                System.IO.File.Delete(CombineWithinDirectory(dir, story.Image));
             }
 
-            if (s.Video != null)
+            if (story.Video != null)
             {
                 var appsetting = AppSettingService.FindAppSetting("Drive");
                 string dir = appsetting.Value + @"\Graphics\Stories\Videos";
 
-                System.IO.File.Delete(CombineWithinDirectory(dir, s.Video));
+                System.IO.File.Delete(CombineWithinDirectory(dir, story.Video));
             }
 
             var removeCommand = new RemoveStory(Repository, ID);
@@ -730,12 +730,12 @@ namespace BrinoTor.Core.Services
             var stories = this.ListAllStoriesForStoryBar(StorybarID);
 
             //Build the tempstory collection and create a new StoryOrder for stories that don't have one
-            foreach (Story s in stories)
+            foreach (Story story in stories)
             {
-                var order = this.FindStoryOrderForStory(s.ID);
+                var order = this.FindStoryOrderForStory(story.ID);
                 int orderOrdinal = (order==null) ? INVALIDSTORYORDINAL : order.Ordinal;
 
-                SortStories.Add(s.ID, orderOrdinal);
+                SortStories.Add(story.ID, orderOrdinal);
             }
 
             //Sort the collection by the existing Ordinal
@@ -813,7 +813,7 @@ namespace BrinoTor.Core.Services
                 //Start at the original start position and pull up the values above and shift them down one
                 iCurrentTemp = iFirstNew;
                 Story[] rangedStories = ListRangedStoriesForStoryBar(ID, (iFirstNew+1), iLastNew).ToArray();
-                foreach (Story s in rangedStories)
+                foreach (Story story in rangedStories)
                 {
                     try
                     {
@@ -834,7 +834,7 @@ namespace BrinoTor.Core.Services
             //Reverse Order With Rules
             iCurrentTemp = iLastNew;
             Story[] reverseRangedStories =  ListRangedStoriesForStoryBar(ID, iFirstNew, (iLastNew-1)).Reverse().ToArray();
-            foreach (Story s in reverseRangedStories)
+            foreach (Story story in reverseRangedStories)
             {
                 try
                 {

@@ -468,8 +468,8 @@ namespace BrinoTor.Core.Services
 
         public float Luminosity(string color)
         {
-            var hex1 = new Regex(@"^#(([0-9a-fA-F]{2}){3}|([0-9a-fA-F]){3})$", RegexOptions.IgnoreCase);
-            if (hex1.Matches(color).Count > 0)
+            var hexColor = new Regex(@"^#(([0-9a-fA-F]{2}){3}|([0-9a-fA-F]){3})$", RegexOptions.IgnoreCase);
+            if (hexColor.Matches(color).Count > 0)
             {
                 Color c = ColorTranslator.FromHtml(color);
                 return (c.GetBrightness()) * 255;
@@ -479,8 +479,8 @@ namespace BrinoTor.Core.Services
 
         public string OffsetColor(string color, double correctionFactor)
         {
-            var hex1 = new Regex(@"^#(([0-9a-fA-F]{2}){3}|([0-9a-fA-F]){3})$", RegexOptions.IgnoreCase);
-            if (hex1.Matches(color).Count > 0)
+            var hexColor = new Regex(@"^#(([0-9a-fA-F]{2}){3}|([0-9a-fA-F]){3})$", RegexOptions.IgnoreCase);
+            if (hexColor.Matches(color).Count > 0)
             {
                 Color c = ColorTranslator.FromHtml(color);
                 double red = (float)c.R;
@@ -512,7 +512,7 @@ namespace BrinoTor.Core.Services
             if (!cmd.execute())
                 throw new Exception("Could not determine the Drive location to upload files");
 
-            string graphicstPath = cmd.Result().Value + "\\Graphics\\Home";
+            string graphicsPath = cmd.Result().Value + "\\Graphics\\Home";
             try
             {
                 foreach (string file in files)
@@ -530,9 +530,9 @@ namespace BrinoTor.Core.Services
                             {
                                 case "sitebgimage_file":
                                     {
-                                        using (var sslFile = System.IO.File.Create(System.IO.Path.Combine(graphicstPath, cleanName)))
+                                        using (var outputFile = System.IO.File.Create(System.IO.Path.Combine(graphicsPath, cleanName)))
                                         {
-                                            uploadFile.CopyTo(sslFile);
+                                            uploadFile.CopyTo(outputFile);
                                         }
                                         theme.SiteBGImage = cleanName;
                                     }
@@ -540,9 +540,9 @@ namespace BrinoTor.Core.Services
                                 case "topframegraphic_file":
                                     {
                                         theme.NewTopFrameGraphic = true;
-                                        using (var ccFile = System.IO.File.Create(System.IO.Path.Combine(graphicstPath, cleanName)))
+                                        using (var outputFile = System.IO.File.Create(System.IO.Path.Combine(graphicsPath, cleanName)))
                                         {
-                                            uploadFile.CopyTo(ccFile);
+                                            uploadFile.CopyTo(outputFile);
                                             
                                         }
                                         theme.TopFrameGraphic = cleanName;
@@ -552,9 +552,9 @@ namespace BrinoTor.Core.Services
                                 case "topframebgimage_file":
                                     {
                                         string customPath = cmd.Result().Value + "\\Graphics\\Custom";
-                                        using (var ccFile = System.IO.File.Create(System.IO.Path.Combine(customPath, cleanName)))
+                                        using (var outputFile = System.IO.File.Create(System.IO.Path.Combine(customPath, cleanName)))
                                         {
-                                            uploadFile.CopyTo(ccFile);
+                                            uploadFile.CopyTo(outputFile);
                                             
                                         }
                                         theme.TopFrameBGImage = cleanName;

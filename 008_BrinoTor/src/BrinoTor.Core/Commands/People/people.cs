@@ -66,12 +66,12 @@ namespace BrinoTor.Core.Commands.People {
         /// command, if any, or NULL.
         /// </returns>
         public Person Result() {
-            Person p = new Person();
+            Person person = new Person();
 
             foreach(int index in results()) {
-                p.From(this);
+                person.From(this);
 
-                return p;
+                return person;
             }
 
             return null;

@@ -208,15 +208,15 @@ namespace BrinoTor.Core.Commands.Stories {
         /// command, if any, or instantiated model.
         /// </returns>
         public Story Result() {
-            Story S = new Story();
+            Story story = new Story();
 
             foreach (int index in results()) {
-                S.From(this);
+                story.From(this);
 
                 break;
             }
 
-            return S;
+            return story;
         }
     }
 
@@ -273,12 +273,12 @@ namespace BrinoTor.Core.Commands.Stories {
         /// command, if any, or NULL.
         /// </returns>
         public Story Result() {
-            Story S = new Story();
+            Story story = new Story();
 
             foreach (int index in results()) {
-                S.From(this);
+                story.From(this);
 
-                return S;
+                return story;
             }
 
             return null;

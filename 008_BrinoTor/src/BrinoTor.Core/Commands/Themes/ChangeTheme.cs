@@ -1165,13 +1165,13 @@ namespace BrinoTor.Core.Commands.Themes
         }
         public Theme Result()
         {
-            Theme _Theme = new Theme();
+            Theme theme = new Theme();
             foreach (int index in base.results())
             {
-                _Theme.From(this);
+                theme.From(this);
                 break;
             }
-            return _Theme;
+            return theme;
         }
     }
 }

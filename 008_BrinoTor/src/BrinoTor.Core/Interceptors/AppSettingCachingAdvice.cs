@@ -5,9 +5,9 @@ using System.Collections.Generic;
 namespace BrinoTor.Core.Interceptors
 {
     /// <summary>
-    /// Implements caching of <see cref="IAppSettingsService"/> calls. 
-    /// Provides cached values when invoke <see cref="IAppSettingsService.FindAppSetting"/>.
-    /// Keeps value up to date when invoke <see cref="IAppSettingsService.ChangeAppSetting"/>
+    /// Implements caching of <see cref="IAppSettingService"/> calls. 
+    /// Provides cached values when invoke <see cref="IAppSettingService.FindAppSetting"/>.
+    /// Keeps value up to date when invoke <see cref="IAppSettingService.ChangeAppSetting"/>
     /// and value is already in cache.
     /// </summary>
     public class AppSettingCachingAdvice : IInterceptor

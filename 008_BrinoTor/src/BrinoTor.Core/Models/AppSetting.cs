@@ -1,7 +1,7 @@
 namespace BrinoTor.Core.Models
 {
     /// <summary>
-    /// Persisted application setting. Retrieved by <see cref="IAppSettingsService" />.
+    /// Persisted application setting. Retrieved by <see cref="IAppSettingService" />.
     /// </summary>
     public class AppSetting
     {

@@ -7,7 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Xml;
-using IFile = System.IO.File;
+using System.IO;
 
 namespace BrinoTor.Core.Services
 {
@@ -40,7 +40,7 @@ namespace BrinoTor.Core.Services
             var xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;
             var xmlPath = drive.Value + "\\Updates\\updates.xml";
-            if (IFile.Exists(xmlPath))
+            if (File.Exists(xmlPath))
             {
                 xmlDocument.Load(xmlPath);
                 var items = xmlDocument.SelectNodes("//rss/channel/item");

@@ -536,7 +536,7 @@ namespace BrinoTor.Core.Services
             if (!changecmd.execute()) { throw new Exception($"Unable to change View for Story with ID {StoryID} and User with ID {UserID}!"); }
 
             return changecmd.Result();
-        } //ChangeStoryView()
+        } //ChangeUserStoryView()
 
         /// Removes all User Story views for a specific story object from the db.
         /// <summary>
@@ -586,7 +586,7 @@ namespace BrinoTor.Core.Services
             if (!addCommand.execute()) { throw new Exception($"Unable to add StoryOrder with StoryBarID {StoryBarID}, StoryID {StoryID} and Ordinal {NewStoryOrder}."); }
 
             return addCommand.Result();
-        } //AddStoryOrder()
+        } //AddNewStoryOrder()
 
         /// <summary>
         /// Updates a StoryOrder object

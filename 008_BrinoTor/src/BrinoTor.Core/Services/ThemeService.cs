@@ -300,19 +300,19 @@ namespace BrinoTor.Core.Services
             //The following values are calculated by the row dimensions of the top frame
             //Because they are global, they should only be reset if changed
             //The normal height
-            double percChange = Convert.ToDouble(Convert.ToDouble(simple.TopFrameHeight)) - Convert.ToDouble(topFrameHeightSetting.Value);
+            double heightChange = Convert.ToDouble(Convert.ToDouble(simple.TopFrameHeight)) - Convert.ToDouble(topFrameHeightSetting.Value);
             topFrameHeightSetting.Value = simple.TopFrameHeight.ToString();
             AppSettingService.ChangeAppSetting(topFrameHeightSetting);
 
             //The compact height
-            double topPercChange = Convert.ToDouble(Convert.ToDouble(simple.TopMenuHeight)) - Convert.ToDouble(topMenuHeightSetting.Value);
+            double compactHeightChange = Convert.ToDouble(Convert.ToDouble(simple.TopMenuHeight)) - Convert.ToDouble(topMenuHeightSetting.Value);
             topMenuHeightSetting.Value = simple.TopMenuHeight.ToString();
             AppSettingService.ChangeAppSetting(topMenuHeightSetting);
 
             //Graphics processing - compare appropriate heights of graphics against what it should be           
             double paddingChange = simple.TopFrameGraphicPadding - theme.TopFrameGraphicPadding;
-            if ((!simple.TopFrameCompact && percChange != 0) ||
-                (simple.TopFrameCompact && topPercChange != 0) ||
+            if ((!simple.TopFrameCompact && heightChange != 0) ||
+                (simple.TopFrameCompact && compactHeightChange != 0) ||
                 paddingChange != 0 ||
                 simple.TopFrameCompact != theme.TopFrameCompact)
             {

@@ -66,7 +66,7 @@ namespace BrinoTor.Core.Controllers
                 result.pagination.Next = uri.ToString();
 
                 qs = HttpUtility.ParseQueryString(q);
-                qs.Set("page", Math.Ceiling((double)model.Total / (double)model.PerPage).ToString());
+                qs.Set("page", Math.Ceiling((double)model.Total / model.PerPage).ToString());
                 qs.Set("perPage", model.PerPage.ToString());
                 uri.Query = qs.ToString();
                 result.pagination.Last = uri.ToString();

@@ -300,12 +300,12 @@ namespace BrinoTor.Core.Services
             //The following values are calculated by the row dimensions of the top frame
             //Because they are global, they should only be reset if changed
             //The normal height
-            double heightChange = Convert.ToDouble(Convert.ToDouble(simple.TopFrameHeight)) - Convert.ToDouble(topFrameHeightSetting.Value);
+            double heightChange = Convert.ToDouble(simple.TopFrameHeight) - Convert.ToDouble(topFrameHeightSetting.Value);
             topFrameHeightSetting.Value = simple.TopFrameHeight.ToString();
             AppSettingService.ChangeAppSetting(topFrameHeightSetting);
 
             //The compact height
-            double compactHeightChange = Convert.ToDouble(Convert.ToDouble(simple.TopMenuHeight)) - Convert.ToDouble(topMenuHeightSetting.Value);
+            double compactHeightChange = Convert.ToDouble(simple.TopMenuHeight) - Convert.ToDouble(topMenuHeightSetting.Value);
             topMenuHeightSetting.Value = simple.TopMenuHeight.ToString();
             AppSettingService.ChangeAppSetting(topMenuHeightSetting);
 
@@ -483,9 +483,9 @@ namespace BrinoTor.Core.Services
             if (hexColor.Matches(color).Count > 0)
             {
                 Color c = ColorTranslator.FromHtml(color);
-                double red = (float)c.R;
-                double green = (float)c.G;
-                double blue = (float)c.B;
+                double red = c.R;
+                double green = c.G;
+                double blue = c.B;
 
                 if (correctionFactor < 0)
                 {

@@ -36,8 +36,7 @@ namespace BrinoTor.Core.Services
 
         public async Task<bool> NotifyAppSettingChange()
         {
-            var historyURL = $"/siteadmin/reloadAppSettings";
-            HttpResponseMessage wsResult = await ICClient.GetAsync(historyURL);
+            HttpResponseMessage wsResult = await ICClient.GetAsync("/siteadmin/reloadAppSettings");
             return wsResult.IsSuccessStatusCode;
         }
     }

@@ -67,8 +67,7 @@ namespace BrinoTor.Areas.api_v1.Controllers {
         /// WebAPIModel: A WebAPI compliant Model
         /// </returns>
         public ActionResult FindLogLocation() {
-            object r = Service.FindLogLocation();
-            return APIResponse(r);
+            return APIResponse(Service.FindLogLocation());
         }
     }
 }
